@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class ButtonBuy : MonoBehaviour {
+	
+	public void OnButtonPress()
+	{
+	}
+
+	public void OnButtonHold()
+	{
+		
+	}
+	public void OnButtonRelease()
+	{
+		Application.OpenURL("itms://itunes.com/apps/turningmelo");
+
+	
+	}
+}
