@@ -174,7 +174,7 @@ public class GUIEditor : MonoBehaviour {
 			for(int i=0;i<MapData.MAXBlockSize;i++)
 			{	
 				fs.WriteByte( (byte)(MapData.BlocksData[i] + ByteOff) );
-				int tmp = (int)(GameObject.Find(MapData.BlockName + MapData.BlockNamePlus + i).transform.eulerAngles.y /60);
+				int tmp = (int)Mathf.Round(GameObject.Find(MapData.BlockName + MapData.BlockNamePlus + i).transform.eulerAngles.y /60 + MapData.BlockRotateOff[MapData.BlocksData[i]]);
 				fs.WriteByte( (byte)(tmp + ByteOff) );
 				fs.WriteByte( (byte)(MapData.BlocksHole[i] + ByteOff) );
 				fs.WriteByte( (byte)(MapData.BlocksItems[i] + ByteOff) );

@@ -9,11 +9,11 @@ public static class InputController {
 	
 	public static int TouchCount=0;
 	public static int fingerId;
-	public static int getTouchCount (int mousebutton) {
+	public static int getTouchCount (int mousebutton = 0) {
 		return Input.touchCount;
 	}
 	
-	public static bool getTouchDown (int num) {
+	public static bool getTouchDown (int num = 0) {
 		if (Input.touchCount > num) {
 			if (Input.GetTouch (num).phase == TouchPhase.Began) {
 				fingerId=Input.GetTouch (num).fingerId;
@@ -25,7 +25,7 @@ public static class InputController {
 	}
 
 
-	public static bool getTouch(int num) {
+	public static bool getTouch(int num = 0) {
 		if (Input.touchCount > num) {
 			if (Input.GetTouch (num).phase == TouchPhase.Moved || Input.GetTouch (num).phase == TouchPhase.Stationary) {
 				fingerId=Input.GetTouch (num).fingerId;
@@ -37,7 +37,7 @@ public static class InputController {
 	}
 
 	
-	public static bool getTouchUp(int num){
+	public static bool getTouchUp(int num = 0){
 		if (Input.touchCount >num) {
 			if (Input.GetTouch (num).phase == TouchPhase.Ended) {
 				fingerId=Input.GetTouch (num).fingerId;

@@ -526,7 +526,7 @@ public static class MapData
 		
 		SETClearGate ();
 		//遊戲難度影響
-		MapMovement.ResetMapMovement();
+		if(!isEditor) MapMovement.ResetMapMovement();
 		MapEditorMovement.ResetMapMovement();
 		
 		setDiffcult();

@@ -193,7 +193,7 @@ public class StateControl : MonoBehaviour
         if (StarCount == 3)
             Achievement.CASE_Get3GemsbutDead(1);
 
-        PlayerControl.SETDrawState(PlayerControl.DRAW.Dead);
+        PlayerControl.SETDrawState(PlayerControl.STATE_LOSE);
         isGameStart = false;
         isGameOver = true;
         isWin = false;
@@ -217,7 +217,7 @@ public class StateControl : MonoBehaviour
         if (Achievement.AccalltimeTrigger)
             Achievement.CASE_Accalltime(MenuControl.StageNow + MenuControl.LevelNow * MenuControl.StageMax);
         
-        PlayerControl.SETDrawState(PlayerControl.DRAW.Win);
+        PlayerControl.SETDrawState(PlayerControl.STATE_WIN);
         isGameStart = false;
         isGameOver = true;
         isWin = true;
