@@ -47,28 +47,47 @@ public static class Program
 		case "down": Engine.Press(Number(w[1]), Number(w[2]), finger); Engine.Frame(); break;
 		case "move": Engine.Move(Number(w[1]), Number(w[2]), finger); Engine.Frame(); break;
 		case "up": Engine.Release(Number(w[1]), Number(w[2]), finger); Engine.Frame(); break;
-		case "key": Engine.Key(rest); Engine.Frame(); break;
+		case "key": Engine.Key(rest); break;
 		case "type": Engine.Type(rest); Engine.Frame(); break;
 		case "pause": Engine.ApplicationPause(rest == "on"); Engine.Frame(); break;
 		case "screen": foreach (string s in Engine.ScreenLines()) Console.WriteLine(s); break;
 		case "print": Console.WriteLine(rest + " = " + Value(rest)); break;
+		case "set": Console.WriteLine(w[1] + " = " + Value(w[1], w[2])); break;
+		case "call": Call(w[1], w.Length > 2 ? int.Parse(w[2]) : (int?)null); break;
 		case "object": Console.WriteLine(Describe(rest)); break;
 		default: Console.WriteLine("unknown command: " + w[0]); break;
 		}
 	}
 
-	// A static field or property of the game, by Class.Member.
-	static string Value(string path)
+	const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+
+	static Type Class(string path)
 	{
-		int dot = path.LastIndexOf('.');
-		string typeName = path.Substring(0, dot), member = path.Substring(dot + 1);
-		Type type = new[] { typeof(MenuControl).Assembly, typeof(iTween).Assembly, typeof(Engine).Assembly }
+		string typeName = path.Substring(0, path.LastIndexOf('.'));
+		return new[] { typeof(MenuControl).Assembly, typeof(iTween).Assembly, typeof(Engine).Assembly }
 			.SelectMany(a => a.GetTypes()).FirstOrDefault(t => t.FullName.Replace("+", ".") == typeName || t.Name == typeName);
+	}
+
+	// A static method of the game, by Class.Method, with no argument or an int.
+	static void Call(string path, int? argument)
+	{
+		Type type = Class(path);
+		string name = path.Substring(path.LastIndexOf('.') + 1);
+		MethodInfo method = type == null ? null : type.GetMethods(flags).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == (argument.HasValue ? 1 : 0));
+		if (method == null) Console.WriteLine("(no such method)");
+		else method.Invoke(null, argument.HasValue ? new object[] { argument.Value } : null);
+	}
+
+	// A static field or property of the game, by Class.Member; set to the given value first where there is one.
+	static string Value(string path, string set = null)
+	{
+		Type type = Class(path);
+		string member = path.Substring(path.LastIndexOf('.') + 1);
 		if (type == null) return "(no such class)";
-		const BindingFlags flags = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		FieldInfo field = type.GetField(member, flags);
 		PropertyInfo property = type.GetProperty(member, flags);
 		if (field == null && property == null) return "(no such member)";
+		if (set != null && field != null) field.SetValue(null, Convert.ChangeType(set, field.FieldType, CultureInfo.InvariantCulture));
 		object value = field != null ? field.GetValue(null) : property.GetValue(null);
 		IEnumerable list = value as IEnumerable;
 		return list != null && !(value is string) ? string.Join(",", list.Cast<object>()) : "" + value;

@@ -455,8 +455,8 @@ public static class Scenes
 
 		GameObject start = control.DisplayStart = Sound(Obj("DisplayStart", winlose, 0, 4, 2), "CountDown");
 		control.GoPlane = Sound(Plane("GoPlane", start, 0, 4.2f, 2), "Go");
-		control.DisplayComic = Plane("DisplayComic", winlose, 0, 4, 2);
-		Button("ButtonComic", control.DisplayComic, 0, 2).AddComponent<ButtonComic>();
+		control.DisplayComic = Button("DisplayComic", winlose, 0, 2);
+		control.DisplayComic.AddComponent<ButtonComic>();
 		control.DisplayTutorial = Obj("DisplayTutorial", winlose, 0, 4, 2);
 		control.TutorialTex = Plane("TutorialTex", control.DisplayTutorial, 0, 4.2f, 2);
 		Button("ButtonTutorialOK", control.DisplayTutorial, 3, -1).AddComponent<ButtonTutorialOK>();

@@ -82,6 +82,7 @@ public class MenuControl : MonoBehaviour {
 		PageState = -1;
 		if (MenuState == 11) {
 			Application.LoadLevel("MainGame");
+			MenuState = 4;
 		} else {
 			if (MenuState == 13) {
 				PlayerData.getStageNum();
