@@ -271,9 +271,12 @@ public static class Scenes
 		}
 	}
 
+	// Items let taps through to the block beneath.
 	static GameObject Item(int number)
 	{
-		return Sphere(Plane(MapData.ItemName + number, null, Far + 3 * number, 0, -Far), 0.25f, true);
+		GameObject item = Sphere(Plane(MapData.ItemName + number, null, Far + 3 * number, 0, -Far), 0.25f, true);
+		item.layer = Physics.IgnoreRaycastLayer;
+		return item;
 	}
 
 	// item0 gem, 1 time, 2 crasher, 3 rock, 4 and 8 puzzle pieces, 5 falling stone, 6 fog, 7 time.
@@ -410,10 +413,11 @@ public static class Scenes
 		return font;
 	}
 
-	// A comic: its pictures, and a tap at the right edge of the screen (over nothing of the board) steps it.
-	static GameObject Comic(string name, GameObject parent)
+	// A comic: its pictures, and a tap at the right edge of the screen (over nothing of the board) steps it;
+	// a later comic lies over an earlier one, which stays where it ended.
+	static GameObject Comic(string name, GameObject parent, float y)
 	{
-		GameObject comic = Sphere(Plane(name, parent, 7.5f, 4.5f, 2), 1.2f, false);
+		GameObject comic = Sphere(Plane(name, parent, 7.5f, y, 2), 1.2f, false);
 		comic.AddComponent<ButtonTrigger>();
 		return comic;
 	}
@@ -487,13 +491,13 @@ public static class Scenes
 		}
 
 		GameObject comics = Obj("Comics", winlose, 0, 4, 2);
-		control.op = Comic("OP", comics).AddComponent<ComicAnimationOP>();
+		control.op = Comic("OP", comics, 4.5f).AddComponent<ComicAnimationOP>();
 		control.op.pics = Planes("OPPicture", control.op.gameObject, 4, 2);
 		control.op.picitems = Planes("OPItem", control.op.gameObject, 5, 1);
-		control.ed = Comic("ED", comics).AddComponent<ComicAnimationED>();
+		control.ed = Comic("ED", comics, 4.6f).AddComponent<ComicAnimationED>();
 		control.ed.pics = Planes("EDPicture", control.ed.gameObject, 8, 2);
 		control.ed.picitems = Planes("EDItem", control.ed.gameObject, 3, 1);
-		control.ted = Comic("TED", comics).AddComponent<ComicAnimationTED>();
+		control.ted = Comic("TED", comics, 4.7f).AddComponent<ComicAnimationTED>();
 		control.ted.pics = Planes("TEDPicture", control.ted.gameObject, 9, 2);
 		control.ted.picitems = Planes("TEDItem", control.ted.gameObject, 6, 1);
 		Plane("TEDPicture0Inside", control.ted.pics[0], 0, 4.3f, 2);

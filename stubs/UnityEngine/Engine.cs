@@ -305,7 +305,7 @@ namespace UnityEngine
 			GameObject g = new GameObject(source.name);
 			g.tag = source.tag;
 			g.layer = source.layer;
-			g.activeSelf = source.activeSelf;
+			g.activeLocal = source.activeLocal;
 			map[source] = g;
 			map[source.transform] = g.transform;
 			g.transform.localPos = source.transform.localPos;

@@ -42,7 +42,7 @@ namespace UnityEngine
 	public sealed class GameObject : Object
 	{
 		[NonSerialized] internal List<Component> components = new List<Component>();
-		[NonSerialized] internal bool activeSelf = true;
+		[NonSerialized] internal bool activeLocal = true;
 		public string tag = "Untagged";
 		public int layer;
 
@@ -71,24 +71,26 @@ namespace UnityEngine
 
 		public bool active {
 			get { return activeInHierarchy; }
-			set { activeSelf = value; }
+			set { activeLocal = value; }
 		}
+
+		public bool activeSelf { get { return activeLocal; } }
 
 		public bool activeInHierarchy {
 			get {
 				if (destroyed) return false;
 				for (Transform t = transform; (object)t != null; t = t.parentTransform) {
-					if (!t.gameObject.activeSelf) return false;
+					if (!t.gameObject.activeLocal) return false;
 				}
 				return !destroyed;
 			}
 		}
 
-		public void SetActive(bool value) { activeSelf = value; }
+		public void SetActive(bool value) { activeLocal = value; }
 
 		public void SetActiveRecursively(bool state)
 		{
-			activeSelf = state;
+			activeLocal = state;
 			foreach (Transform child in transform) child.gameObject.SetActiveRecursively(state);
 		}
 
