@@ -209,7 +209,8 @@ public class MenuTests
 		Play.Scene("MainMenu");
 		MenuControl.setStarData(1, 4, 2, false);
 		MenuControl.setStarData(1, 4, 1, true);
-		MenuControl.setStarData(1, 4, 3, true);
+		Assert.Equal("0000200000", PlayerPrefs.GetString("StageStar11"));
+		MenuControl.setStarData(1, 4, 3, false);
 		Assert.Equal("0000300000", PlayerPrefs.GetString("StageStar11"));
 		Assert.Equal("0000100000", PlayerPrefs.GetString("StagePerfect11"));
 		MenuControl.getLevelStarData(1);
