@@ -33,7 +33,7 @@ namespace UnityEngine
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
 		public static bool operator ==(Object a, Object b) { return IsNull(a) || IsNull(b) ? IsNull(a) && IsNull(b) : ReferenceEquals(a, b); }
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public override bool Equals(object o) { return this == o as Object; }
+		public override bool Equals(object o) { return o == null ? this == null : ReferenceEquals(this, o); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
