@@ -88,7 +88,6 @@ namespace UnityEngine
 
 		public Color color { get { return GetColor("_Color"); } set { colors["_Color"] = value; } }
 		public Vector2 mainTextureOffset { get { return GetOffset("_MainTex"); } set { offsets["_MainTex"] = value; } }
-		public Vector2 mainTextureScale { get { return scales.ContainsKey("_MainTex") ? scales["_MainTex"] : new Vector2(1, 1); } set { scales["_MainTex"] = value; } }
 
 		public Color GetColor(string property) { return colors.ContainsKey(property) ? colors[property] : Color.white; }
 		public void SetColor(string property, Color value) { colors[property] = value; }
@@ -188,7 +187,6 @@ namespace UnityEngine
 	{
 		public float orthographicSize = 5;
 		public RenderTexture targetTexture;
-		public Color backgroundColor = Color.black;
 
 		public static Camera main { get { return Engine.MainCamera(); } }
 		public static Camera mainCamera { get { return main; } }
@@ -213,7 +211,7 @@ namespace UnityEngine
 
 		public void Render()
 		{
-			if (targetTexture != null) targetTexture.color = backgroundColor;
+			if (targetTexture != null) targetTexture.color = Color.black;
 		}
 	}
 
@@ -264,7 +262,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Collider collider;
-		public Vector3 point;
 		public float distance;
 
 		public Transform transform { get { return collider.transform; } }
@@ -290,7 +287,6 @@ namespace UnityEngine
 				found = true;
 				hit.collider = c;
 				hit.distance = distance;
-				hit.point = ray.origin + ray.direction * distance;
 			}
 			return found;
 		}

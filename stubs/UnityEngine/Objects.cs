@@ -86,8 +86,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void SetActive(bool value) { activeLocal = value; }
-
 		public void SetActiveRecursively(bool state)
 		{
 			activeLocal = state;
@@ -217,7 +215,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
 
 		public Vector3 position {

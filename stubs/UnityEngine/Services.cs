@@ -70,7 +70,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
-		public static void LogError(object message) { Engine.Log("[Error] " + message); }
 	}
 
 	// Kept in memory for the run.
