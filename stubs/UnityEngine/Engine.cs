@@ -291,11 +291,7 @@ namespace UnityEngine
 			clone.transform.localPos = position ?? source.transform.position;
 			clone.transform.localRot = rotation ?? source.transform.rotation;
 			foreach (Object o in map.Values) {
-				MonoBehaviour b = o as MonoBehaviour;
-				if (b == null) continue;
-				behaviours.Add(b);
-				if (building) toAwake.Add(b);
-				else Awake(b);
+				if (o is Component) Added((Component)o);
 			}
 			return originalComponent != null ? map[originalComponent] : clone;
 		}
