@@ -25,7 +25,7 @@ public static class Program
 				Console.WriteLine("> " + line);
 				try {
 					Run(line);
-				} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) {
+				} catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException) {
 					Console.WriteLine("cannot read: " + line);
 				}
 			}
@@ -35,18 +35,19 @@ public static class Program
 
 	static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+	static int Finger(string[] w) { return w.Length > 3 ? int.Parse(w[3]) : 0; }
+
 	static void Run(string line)
 	{
 		string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		string rest = line.Substring(w[0].Length).Trim();
-		int finger = w.Length > 3 ? int.Parse(w[3]) : 0;
 		switch (w[0]) {
 		case "scene": Engine.LoadScene(rest); break;
 		case "wait": Engine.Run(Number(rest)); break;
 		case "tap": Engine.Tap(Number(w[1]), Number(w[2])); break;
-		case "down": Engine.Press(Number(w[1]), Number(w[2]), finger); Engine.Frame(); break;
-		case "move": Engine.Move(Number(w[1]), Number(w[2]), finger); Engine.Frame(); break;
-		case "up": Engine.Release(Number(w[1]), Number(w[2]), finger); Engine.Frame(); break;
+		case "down": Engine.Press(Number(w[1]), Number(w[2]), Finger(w)); Engine.Frame(); break;
+		case "move": Engine.Move(Number(w[1]), Number(w[2]), Finger(w)); Engine.Frame(); break;
+		case "up": Engine.Release(Number(w[1]), Number(w[2]), Finger(w)); Engine.Frame(); break;
 		case "key": Engine.Key(rest); break;
 		case "type": Engine.Type(rest); Engine.Frame(); break;
 		case "pause": Engine.ApplicationPause(rest == "on"); Engine.Frame(); break;
@@ -88,6 +89,7 @@ public static class Program
 		PropertyInfo property = type.GetProperty(member, flags);
 		if (field == null && property == null) return "(no such member)";
 		if (set != null && field != null) field.SetValue(null, Convert.ChangeType(set, field.FieldType, CultureInfo.InvariantCulture));
+		else if (set != null) property.SetValue(null, Convert.ChangeType(set, property.PropertyType, CultureInfo.InvariantCulture));
 		object value = field != null ? field.GetValue(null) : property.GetValue(null);
 		IEnumerable list = value as IEnumerable;
 		return list != null && !(value is string) ? string.Join(",", list.Cast<object>()) : "" + value;

@@ -487,12 +487,12 @@ public class Achievement : MonoBehaviour
 		
 		AchievePercent[i] = j*100/AchieveLine[i];
 		
-		if(i<19 && i > 13)
+		if(AchieveLine[i] < 0)
 		{	
 			AchievePercent[i] = j;
 		}
 		
-		if(j >= AchieveLine[(int)num])
+		if((AchieveLine[i] < 0 ? -j : j) >= AchieveLine[(int)num])
 		{
 			AchieveEnable[i] = true;
 			return true;

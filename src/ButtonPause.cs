@@ -60,6 +60,7 @@ public class ButtonPause : MonoBehaviour {
 		StateControl.isGamePause=!StateControl.isGamePause;
 
 
+		StopAllCoroutines();
 		StartCoroutine(SounDControl(StateControl.isGamePause));
 
 		

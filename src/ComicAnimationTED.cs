@@ -137,6 +137,7 @@ public class ComicAnimationTED : MonoBehaviour {
 		case 1:
 			pics[0].SetActiveRecursively(true);
 			pics[1].SetActiveRecursively(true);
+			pics[1].renderer.material.color = Color.white;
 			pics[0].transform.position = picspos[0];	
 			pics[0].transform.GetChild(0).localPosition = Vector3.zero;
 			pics[1].transform.position = picspos[1];

@@ -108,7 +108,7 @@ public class DrawScoreFont : MonoBehaviour {
 			GameObject ttt = (GameObject)Instantiate(numFont[num] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
 			ttt.transform.localScale = FontScale;
 			ttt.transform.parent = AllFont.transform;
-			yield return 0;
+			yield break;
 		}
 		
 		int temp = 10 ;

@@ -48,7 +48,7 @@ public class DrawStageMenu : MonoBehaviour
 			{
 			for(int j=0;j<3;j++)
 			{
-				if(MenuControl.LevelStars[i]>=j)
+				if(MenuControl.LevelStars[i]>j)
 					GUI.DrawTexture(StageButtonAdd[j+StageButtonAddOff],StarIconGet[PlayerData.ScreenType]);
 				else 
 					GUI.DrawTexture(StageButtonAdd[j+StageButtonAddOff],StarIconNone[PlayerData.ScreenType]);

@@ -60,11 +60,12 @@ public class GUIController : MonoBehaviour {
 		}
 
 		levelnow=GUI.TextField(new Rect (100, 120, 50, 50),levelnow,4);
-		if (GUI.Button (new Rect (10, 120, 80, 50), "LEVEL")) {
+		int stageNow;
+		if (GUI.Button (new Rect (10, 120, 80, 50), "LEVEL") && int.TryParse(levelnow, out stageNow)) {
 					
 			Debug.Log("ReStart");
 			statestring="";
-			MenuControl.StageNow=int.Parse(levelnow);
+			MenuControl.StageNow=stageNow;
 			MapData.LOADMapData(MenuControl.StageNow);
 			MapData.SETMapData();
 			

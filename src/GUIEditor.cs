@@ -160,6 +160,7 @@ public class GUIEditor : MonoBehaviour {
 		catch(System.Exception ex)
 		{
 			Debug.Log("saveData Error = " + ex.ToString());
+			return;
 		}
 		
 		System.IO.FileStream fs = new System.IO.FileStream(LevelPath + levelnow + LevelSub, System.IO.FileMode.OpenOrCreate);

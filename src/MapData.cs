@@ -228,7 +228,7 @@ public static class MapData
 	/// Sets the level image.
 	/// </summary>
 	public static void setLevelImg(){
-		Object[] aTemp = Resources.LoadAll(LoadLevelImgPath+MenuControl.LevelNow , typeof(Texture));
+		Object[] aTemp = Resources.LoadAll(LoadLevelImgPath+MenuControl.LevelNow , typeof(Object));
 		setLevelImg(aTemp);
 	}
 
@@ -630,7 +630,7 @@ public static class MapData
 					if(BlockPosition.y < 0){
 						continue;
 					}
-					child.gameObject.transform.Rotate(0 , 60 * Random.Range( 0 , 5 ) , 0);
+					child.gameObject.transform.Rotate(0 , 60 * Random.Range( 0 , 6 ) , 0);
 				}
 			}
 			break;

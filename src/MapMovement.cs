@@ -42,7 +42,7 @@ public class MapMovement : MonoBehaviour {
 	
 	public IEnumerator SetMapData()
 	{
-		if (www != null) {	//reset assetBundle if exist
+		if (www != null && www.error == null) {	//reset assetBundle if exist
 			www.assetBundle.Unload(false);
 		}
 
@@ -77,8 +77,8 @@ public class MapMovement : MonoBehaviour {
 		}
 		for(int i = 0, count = InputController.getTouchCount(0); i < count && i < MaxFinger; i++) { //true when there are not touch then do not run.
 			if (InputController.getTouchDown(i)) {
-				if (InputController.fingerId >= MaxFinger - 1) {
-					return ;
+				if (InputController.fingerId >= MaxFinger) {
+					continue ;
 				}
 				tempT[InputController.fingerId] = null; //Finger index id
 				Ray ray = Camera.main.ScreenPointToRay(InputController.position);
@@ -119,8 +119,8 @@ public class MapMovement : MonoBehaviour {
 				}
 			}else if(InputController.getTouch(i) ) {
 				//drag script
-				if (InputController.fingerId >= MaxFinger - 1) {
-					return ;
+				if (InputController.fingerId >= MaxFinger) {
+					continue ;
 				}
 				if(tempT[InputController.fingerId] != null){
 					if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockPuzzleName)){
@@ -143,8 +143,8 @@ public class MapMovement : MonoBehaviour {
 				}
 			}else if(InputController.getTouchUp(i)) {
 				//up
-				if (InputController.fingerId >= MaxFinger - 1) {
-					return ;
+				if (InputController.fingerId >= MaxFinger) {
+					continue ;
 				}
 				Selector.transform.position = def;
 				Selector_RED.transform.position = def;
@@ -436,7 +436,7 @@ public class MapMovement : MonoBehaviour {
 			                RotateTime1);
 		}
 		RotateTimer = RotateTime3;
-		
+		StartCoroutine(RotateTrigger());
 	}
 	public bool CheckRotate1(GameObject tar){
 		if(StateControl.isGameOver || isRotate){
@@ -449,6 +449,9 @@ public class MapMovement : MonoBehaviour {
 	}
 	
 	public bool CheckRotate3(GameObject[] tar){
+		if(isRotate){
+			return false;
+		}
 		for(int i = 0;i<3;i++){
 			if(tar[i] == PlayerControl.ParentNow){//if player on the block.
 				return false;

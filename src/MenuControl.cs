@@ -126,6 +126,11 @@ public class MenuControl : MonoBehaviour {
 			}
 			yield return null;
 		}
+		for (int i = 0; i < insets.Length; i++) {
+			if (GUIObjects[i] != null) {
+				GUIObjects[i].guiTexture.pixelInset = insets[i];
+			}
+		}
 		if (cover != null) {
 			Destroy(cover.gameObject);
 		}

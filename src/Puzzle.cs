@@ -20,9 +20,9 @@ public class Puzzle : MonoBehaviour
 	{
 		if(other.name.Equals(MapData.Player.name) && !StateControl.isGameOver)
 		{
+			ItemGetAnimation.GetItem(this.transform.position);
 			for(int i=MapData.MAXBlockSize; i<MapData.MAXBlockSize + MapData.MAXPuzzleSize; i++)
 			{			
-				ItemGetAnimation.GetItem(this.transform.position);
 				if(MapData.BlocksData[i] <= 0)
 				{
 					MapData.BlocksData[i] = PuzzleNum;

@@ -17,7 +17,7 @@ public class RandomInstantiate : MonoBehaviour
             Transform t = Instantiate(prefabs[Random.Range(0, prefabs.Length)], transform.position + Random.insideUnitSphere * range, Quaternion.identity) as Transform;
             t.localScale = t.localScale * Random.Range(minSize, maxSize);
             i++;
-            if(i > times) {
+            if(i >= times) {
                  break;
             }
             yield return new WaitForSeconds(Random.value + 0.1f);

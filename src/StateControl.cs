@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class StateControl : MonoBehaviour 
 {
@@ -28,7 +29,7 @@ public class StateControl : MonoBehaviour
     public GameObject StarSocket3;
     public GameObject CrasherPoint;
 
-    public GameObject tempCrasher; 
+    public List<GameObject> tempCrasher = new List<GameObject>(); 
 
     public static bool isGameStart = false;
     public static bool isGamePause = false;
@@ -91,7 +92,7 @@ public class StateControl : MonoBehaviour
     public void addCrasher(GameObject crasher)
     {
         CrasherCount++;
-        tempCrasher = crasher;
+        tempCrasher.Add(crasher);
         iTween.MoveTo(crasher, CrasherPoint.transform.position + Vector3.up * 0.1f, 0.35f);
         foreach (Transform child in crasher.transform)
         {
@@ -107,7 +108,8 @@ public class StateControl : MonoBehaviour
     public void DeleteCrasher()
     {
         CrasherCount--;
-        Destroy(tempCrasher);
+        Destroy(tempCrasher[0]);
+        tempCrasher.RemoveAt(0);
         
     }
 
@@ -176,6 +178,7 @@ public class StateControl : MonoBehaviour
         Score = 0;
         StarCount = 0;
         CrasherCount = 0;
+        tempCrasher.Clear();
         RotateCount = 0;
         isGameOver = true;
         isGameStart = false;

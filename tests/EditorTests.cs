@@ -60,6 +60,19 @@ public class EditorTests
 		Field(15, 170, "1");
 		Play.Tap(80, 170);
 		Assert.Equal("2_block2", MapData.Block[2].renderer.material.mainTexture.name);
+		string resources = Resources.root;
+		string level = Path.Combine(Path.GetTempPath(), "melo-" + System.Guid.NewGuid(), "BlocksImage", "Level0");
+		try {
+			Directory.CreateDirectory(level);
+			for (int i = 0; i < 12; i++) File.WriteAllBytes(Path.Combine(level, i.ToString("00") + (i < 10 ? ".png" : ".wav")), new byte[0]);
+			Resources.root = Path.GetDirectoryName(Path.GetDirectoryName(level));
+			Play.Tap(80, 170);
+		} finally {
+			Resources.root = resources;
+			Directory.Delete(Path.GetDirectoryName(Path.GetDirectoryName(level)), true);
+		}
+		Assert.Equal("10", MapData.Background.audio.clip.name);
+		Assert.Equal("11", MapData.Background.transform.GetChild(0).audio.clip.name);
 
 		Play.Tap(45, 205);
 		Play.Wait(0.5f);
@@ -108,6 +121,25 @@ public class EditorTests
 			Assert.Equal(items[i], MapData.BlocksItems[i]);
 			Assert.Equal((turns[i] % 6 + 6) % 6, (MapData.BlocksRotate[i] % 6 + 6) % 6);
 		}
+	}
+
+	[Fact]
+	public void ScriptTypesTextOfSeveralWordsIntoTheField()
+	{
+		Editor();
+		string script = Path.GetTempFileName();
+		File.WriteAllLines(script, new[] { "tap 110 265", "type 1 2 x" });
+		StringWriter output = new StringWriter();
+		TextWriter console = System.Console.Out;
+		System.Console.SetOut(output);
+		try {
+			Program.Main(new[] { script });
+		} finally {
+			System.Console.SetOut(console);
+			File.Delete(script);
+		}
+		Assert.Equal("1 2 ", Camera.main.GetComponent<GUIEditor>().levelnow);
+		Assert.DoesNotContain("cannot read", output.ToString());
 	}
 
 	[Fact]

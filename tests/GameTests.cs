@@ -9,6 +9,7 @@ public class GameTests
 	[Fact]
 	public void FirstStageOpensWithTheComicThenTheTutorialThenTheCountdown()
 	{
+		Play.Stage(0, 3);
 		Play.Scene("MainGame");
 		PlayerData.TutorialEnable = true;
 		Play.Wait(0.5f);
@@ -63,6 +64,16 @@ public class GameTests
 		Assert.Equal(five, Play.Block(4).transform.position);
 		Assert.Equal(one, Play.Block(5).transform.position);
 		Assert.Equal((fourTurn + 120) % 360, Play.Turn(4), 1);
+
+		Play.Tap(Play.Object("TouchSphere0,3"));
+		Play.Tap(Play.Block(12));
+		Play.Tap(Play.Object("TouchSphere0,3"));
+		Play.Wait(0.5f);
+		Assert.Equal(five, Play.Block(1).transform.position);
+		Assert.Equal(one, Play.Block(4).transform.position);
+		Assert.Equal(four, Play.Block(5).transform.position);
+		Assert.Equal((fourTurn + 240) % 360, Play.Turn(4), 1);
+		Assert.Equal((turn + 60) % 360, Play.Turn(12), 1);
 
 		Play.Tap(Play.Block(18));
 		Assert.Equal(1, StateControl.RotateCount);
@@ -395,11 +406,15 @@ public class GameTests
 		PlayerData.PlayerStageNum = 10;
 		PlayerPrefs.SetString("StagePerfect10", "1111111110");
 		Assert.False(Achievement.CheckAchievement(Achievement.ACH.case14));
+		PlayerPrefs.SetString("StagePerfect10", "1111111111");
+		Assert.False(Achievement.CheckAchievement(Achievement.ACH.case14));
 
 		Achievement.SaveAchieve();
 		Achievement.AchieveEnable[5] = false;
+		PlayerPrefs.SetFloat("LevelClearTime0", 150);
 		Achievement.LoadAchieve();
 		Assert.True(Achievement.AchieveEnable[5]);
+		Assert.True(Achievement.AchieveEnable[14]);
 		Assert.Equal(20, PlayerPrefs.GetInt("DeadbyTime"));
 	}
 

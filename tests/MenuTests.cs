@@ -50,6 +50,9 @@ public class MenuTests
 		PlayerPrefs.SetInt("StageNum1", 12);
 		Play.Tap(700, 350);
 		Play.Wait(1);
+		MenuControl.changeMenuState(3, -1, 1);
+		Play.Wait(1);
+		Assert.True(Play.Shows("GUITexture Level0 (180, 360, 160, 160)"));
 		Assert.False(Play.Shows("lock1 "));
 		Assert.True(Play.Shows("lock2 "));
 		Play.Tap(690, 430);

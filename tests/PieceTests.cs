@@ -97,6 +97,19 @@ public class PieceTests
 	}
 
 	[Fact]
+	public void StageGridDrawsOnlyTheEarnedStarsOfAnOpenStage()
+	{
+		Play.Scene("MainMenu");
+		DrawStageMenu grid = new GameObject("StageGrid").AddComponent<DrawStageMenu>();
+		grid.StarIconGet[0] = new Texture2D(1, 1) { name = "StarGet" };
+		grid.StarIconNone[0] = new Texture2D(1, 1) { name = "StarNone" };
+		MenuControl.LevelStars[0] = 1;
+		Play.Wait(0.1f);
+		Assert.Equal(1, Engine.ScreenLines().FindAll(line => line.EndsWith("\"StarGet\"")).Count);
+		Assert.Equal(2, Engine.ScreenLines().FindAll(line => line.EndsWith("\"StarNone\"")).Count);
+	}
+
+	[Fact]
 	public void TutorialPicturesStepOverTheStagesWithoutAndWrapAround()
 	{
 		Play.Scene("MainMenu");

@@ -93,7 +93,8 @@ namespace UnityEngine
 		public static void Save() { }
 	}
 
-	// Reads the Resources folder on disk: a .bytes or .txt file is a TextAsset, an image a blank texture of its size.
+	// Reads the Resources folder on disk: a .bytes or .txt file is a TextAsset, an image a blank texture of its size,
+	// a .wav or .ogg file a silent AudioClip.
 	public static class Resources
 	{
 		public static string root = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -134,6 +135,7 @@ namespace UnityEngine
 			string ext = Path.GetExtension(file).ToLowerInvariant();
 			string assetName = Path.GetFileNameWithoutExtension(file);
 			if (ext == ".bytes" || ext == ".txt") return new TextAsset { name = assetName, bytes = File.ReadAllBytes(file) };
+			if (ext == ".wav" || ext == ".ogg") return new AudioClip { name = assetName };
 			if (Array.IndexOf(imageTypes, ext) < 0) return null;
 			Texture2D texture = PngSize(file);
 			texture.name = assetName;
@@ -150,13 +152,13 @@ namespace UnityEngine
 		}
 	}
 
-	// Reads file:// and jar:file://...!/... URLs at once: the bytes, or an error where the file isn't there.
+	// Reads file:// and jar:file://...!/... URLs at once: the bytes, or an error (and no asset bundle) where the file isn't there.
 	public class WWW
 	{
 		public readonly string url;
 		public readonly byte[] bytes;
 		public readonly string error;
-		public readonly AssetBundle assetBundle = new AssetBundle();
+		public readonly AssetBundle assetBundle;
 
 		public WWW(string url)
 		{
@@ -164,6 +166,7 @@ namespace UnityEngine
 			string path = url.Replace("jar:file://", "").Replace("file://", "").Replace("!/", "/");
 			if (File.Exists(path)) {
 				bytes = File.ReadAllBytes(path);
+				assetBundle = new AssetBundle();
 			} else {
 				error = "Couldn't open file " + path;
 				bytes = new byte[0];
