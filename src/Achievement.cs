@@ -164,7 +164,7 @@ public class Achievement : MonoBehaviour
 			
 		bool[] tempbool;
 			
-		tempbool = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("AchEnable", "0"));
+		tempbool = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("AchEnable", "0"));
 		if(tempbool.Length < (int)Achievement.ACH.Max)
 		{
 			for(int i=0;i<(int)Achievement.ACH.Max;i++)
@@ -177,7 +177,7 @@ public class Achievement : MonoBehaviour
 			AchieveEnable = tempbool;
 		}	
 			
-			tempbool = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("AchGet0Gems", "0"));
+			tempbool = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("AchGet0Gems", "0"));
 			if(tempbool.Length < MenuControl.TotalMax)
 			{
 				for(int i=0;i<MenuControl.TotalMax;i++)
@@ -193,7 +193,7 @@ public class Achievement : MonoBehaviour
 			
 			
 			
-			tempbool = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("AchAcc", "0"));
+			tempbool = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("AchAcc", "0"));
 			if(tempbool.Length < MenuControl.TotalMax)
 			{
 				for(int i=0;i<MenuControl.TotalMax;i++)
@@ -355,7 +355,7 @@ public class Achievement : MonoBehaviour
 			int k=0;
 			for(int l=0;l<MenuControl.LevelMax;l++)
 			{
-				int[] stars = MenuControl.StirngtoIntArray(PlayerPrefs.GetString("StageStar"+MenuControl.GameMode+l));
+				int[] stars = MenuControl.StringtoIntArray(PlayerPrefs.GetString("StageStar"+MenuControl.GameMode+l));
 			
 				for(int i1=0;i1<stars.Length;i1++)
 				{
@@ -383,7 +383,7 @@ public class Achievement : MonoBehaviour
 			break;
 	
 		case ACH.case14:
-			bool[] tempbool22 = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+0, "0000000000"));
+			bool[] tempbool22 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+0, "0000000000"));
 			for(int i1=0;i1<tempbool22.Length;i1++)
 			{
 				if(!tempbool22[i1])
@@ -395,7 +395,7 @@ public class Achievement : MonoBehaviour
 			j= (int)LevelClearTime[0];
 			break;
 		case ACH.case15:
-			bool[] tempbool33 = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+1, "0000000000"));
+			bool[] tempbool33 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+1, "0000000000"));
 			for(int i1=0;i1<tempbool33.Length;i1++)
 			{
 				if(!tempbool33[i1])
@@ -407,7 +407,7 @@ public class Achievement : MonoBehaviour
 			j= (int)LevelClearTime[1];
 			break;
 		case ACH.case16:
-			bool[] tempbool44 = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+2, "0000000000"));
+			bool[] tempbool44 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+2, "0000000000"));
 			for(int i1=0;i1<tempbool44.Length;i1++)
 			{
 				if(!tempbool44[i1])
@@ -419,7 +419,7 @@ public class Achievement : MonoBehaviour
 			j= (int)LevelClearTime[2];
 			break;
 		case ACH.case17:
-			bool[] tempbool55 = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+3, "0000000000"));
+			bool[] tempbool55 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+3, "0000000000"));
 			for(int i1=0;i1<tempbool55.Length;i1++)
 			{
 				if(!tempbool55[i1])
@@ -431,7 +431,7 @@ public class Achievement : MonoBehaviour
 			j= (int)LevelClearTime[3];
 			break;
 		case ACH.case18:
-			bool[] tempbool66 = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+4, "0000000000"));
+			bool[] tempbool66 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+4, "0000000000"));
 			for(int i1=0;i1<tempbool66.Length;i1++)
 			{
 				if(!tempbool66[i1])
@@ -444,7 +444,7 @@ public class Achievement : MonoBehaviour
 			break;
 			
 		case ACH.case27:
-			bool[] tempbool6666 = MenuControl.StirngtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+5, "0000000000"));
+			bool[] tempbool6666 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+5, "0000000000"));
 			for(int i1=0;i1<tempbool6666.Length;i1++)
 			{
 				if(!tempbool6666[i1])

@@ -12,7 +12,7 @@ public class ButtonPause : MonoBehaviour {
 
 	}
 
-	public IEnumerator SounDControl(bool enable)
+	public IEnumerator SoundControl(bool enable)
 	{
 		float volume=0;
 
@@ -44,7 +44,7 @@ public class ButtonPause : MonoBehaviour {
 				}
 			}
 			AudioListener.volume = 1.0f;
-			Debug.Log("SounDControl = "+AudioListener.volume);
+			Debug.Log("SoundControl = "+AudioListener.volume);
 		}
 	}
 
@@ -61,7 +61,7 @@ public class ButtonPause : MonoBehaviour {
 
 
 		StopAllCoroutines();
-		StartCoroutine(SounDControl(StateControl.isGamePause));
+		StartCoroutine(SoundControl(StateControl.isGamePause));
 
 		
 		WinLoseControl.setPause(StateControl.isGamePause);

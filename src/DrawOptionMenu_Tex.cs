@@ -26,7 +26,7 @@ public class DrawOptionMenu_Tex : MonoBehaviour {
 //--------------------選項種類宣告--------------------
 	private const int OptionBGM=0;					//選項:'背景音樂'
 	private const int OptionEffect=1;				//選項:'音效'
-	private const int OptionTurtorial=2;			//選項:'基礎說明'
+	private const int OptionTutorial=2;			//選項:'基礎說明'
 	private const int OptionReset=3;				//選項:'刪除行程'
 	private const int OptionNum=4;
 
@@ -78,7 +78,7 @@ public class DrawOptionMenu_Tex : MonoBehaviour {
 							PlayerData.Effectenable=!PlayerData.Effectenable;
 							SetOptionSelectImg(i,PlayerData.Effectenable);
 							break;
-						case OptionTurtorial:	//-----------教學
+						case OptionTutorial:	//-----------教學
 							PlayerData.TutorialEnable=!PlayerData.TutorialEnable;
 							SetOptionSelectImg(i,PlayerData.TutorialEnable);
 							break;
@@ -134,7 +134,7 @@ public class DrawOptionMenu_Tex : MonoBehaviour {
 		
 		SetOptionSelectImg(OptionBGM,PlayerData.BGMenable);				//背景音樂
 		SetOptionSelectImg(OptionEffect,PlayerData.Effectenable);			//音效
-		SetOptionSelectImg(OptionTurtorial,PlayerData.TutorialEnable);		//基礎說明
+		SetOptionSelectImg(OptionTutorial,PlayerData.TutorialEnable);		//基礎說明
 		SetOptionSelectImg(OptionReset,true);								//刪除行程
 		
 		MenuControl.SetGUITexture("OptionIcons",OptionIconImg[0],OptionIconRect[0],4);	//毛毛熊

@@ -11,8 +11,8 @@ public class GUIController : MonoBehaviour {
 	string levelnow="01";
 
 	bool isShowRank=false;
-	string[] RsnkingName;
-	int[] RsnkingScore;
+	string[] RankingName;
+	int[] RankingScore;
 
 	// Use this for initialization
 	void Start () {
@@ -48,14 +48,14 @@ public class GUIController : MonoBehaviour {
 			GUI.color=Color.black;
 			for(int i=0;i<10;i++)
 			{
-				GUI.Label(new Rect (321, 11+20*i, 100, 20), RsnkingName[i]);
-				GUI.Label(new Rect (441, 11+20*i, 100, 20), ""+RsnkingScore[i]);
+				GUI.Label(new Rect (321, 11+20*i, 100, 20), RankingName[i]);
+				GUI.Label(new Rect (441, 11+20*i, 100, 20), ""+RankingScore[i]);
 			}
 			GUI.color=Color.white;
 			for(int i=0;i<10;i++)
 			{
-				GUI.Label(new Rect (320, 10+20*i, 100, 20), RsnkingName[i]);
-				GUI.Label(new Rect (440, 10+20*i, 100, 20), ""+RsnkingScore[i]);
+				GUI.Label(new Rect (320, 10+20*i, 100, 20), RankingName[i]);
+				GUI.Label(new Rect (440, 10+20*i, 100, 20), ""+RankingScore[i]);
 			}
 		}
 

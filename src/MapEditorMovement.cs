@@ -4,7 +4,7 @@ public class MapEditorMovement : MonoBehaviour {
 	
 	public static GameObject Selector;
 	public static GameObject Selector_RED;
-	public static Vector3 pizzlePosition;
+	public static Vector3 puzzlePosition;
 	private float selNear = 0.5f;
 	private float selFar = 0.5f;
 	
@@ -24,7 +24,7 @@ public class MapEditorMovement : MonoBehaviour {
 	public static bool CantRotateHole = false;
 	private GameObject[] tempT = new GameObject[4];
 	private Vector2[] MousePosition = new Vector2[4];
-	private float pizzleheight = 2.0f;
+	private float puzzleHeight = 2.0f;
 	
 	void Start () 
 	{
@@ -90,11 +90,11 @@ public class MapEditorMovement : MonoBehaviour {
 					
 					if(hit.collider.name.StartsWith(EditorItemName)|| hit.collider.name.StartsWith(EditorBlockName) )
 					{
-						pizzlePosition = hit.collider.transform.position;
+						puzzlePosition = hit.collider.transform.position;
 						tempT[InputController.fingerId] =  hit.collider.transform.gameObject;
 						tempT[InputController.fingerId].transform.position = 
-							GetMousePosition(pizzleheight);
-						Selector.transform.position = new Vector3( hit.collider.transform.position.x,pizzleheight+selNear,hit.collider.transform.position.z);
+							GetMousePosition(puzzleHeight);
+						Selector.transform.position = new Vector3( hit.collider.transform.position.x,puzzleHeight+selNear,hit.collider.transform.position.z);
 					}
 					else
 					{
@@ -115,8 +115,8 @@ public class MapEditorMovement : MonoBehaviour {
 						tempT[InputController.fingerId].name.StartsWith(EditorItemName))
 					{
 						tempT[InputController.fingerId].transform.position = 
-							GetMousePosition(pizzleheight);
-						Selector.transform.position = new Vector3(tempT[InputController.fingerId].transform.position.x,pizzleheight + selNear, tempT[InputController.fingerId].transform.position.z);
+							GetMousePosition(puzzleHeight);
+						Selector.transform.position = new Vector3(tempT[InputController.fingerId].transform.position.x,puzzleHeight + selNear, tempT[InputController.fingerId].transform.position.z);
 						continue;
 					}
 					else if(InputController.position.x - MousePosition[InputController.fingerId].x > GesRange && 
@@ -255,13 +255,13 @@ public class MapEditorMovement : MonoBehaviour {
 									MapData.SetBlock(id,MapData.BlockPuzzleName,hit.collider.transform.position , true);
 								}
 								
-								tempT[InputController.fingerId].transform.position = pizzlePosition;
+								tempT[InputController.fingerId].transform.position = puzzlePosition;
 								tempT[InputController.fingerId].layer= 9;
 								
 							}
 							else
 							{
-								tempT[InputController.fingerId].transform.position = pizzlePosition;
+								tempT[InputController.fingerId].transform.position = puzzlePosition;
 								tempT[InputController.fingerId].layer= 9;
 							}
 						}
@@ -269,12 +269,12 @@ public class MapEditorMovement : MonoBehaviour {
 						{
 							MapData.SetItem(hit.collider.gameObject , getNum(tempT[InputController.fingerId].name, EditorItemName)+1);
 						
-							tempT[InputController.fingerId].transform.position = pizzlePosition;
+							tempT[InputController.fingerId].transform.position = puzzlePosition;
 							tempT[InputController.fingerId].layer= 9;
 						}
 						else
 						{
-							tempT[InputController.fingerId].transform.position = pizzlePosition;
+							tempT[InputController.fingerId].transform.position = puzzlePosition;
 							tempT[InputController.fingerId].layer= 9;
 						}
 						

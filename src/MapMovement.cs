@@ -9,13 +9,13 @@ public class MapMovement : MonoBehaviour {
 	public const float RotateTime3 = .35f;
 	public static GameObject Selector;
 	public static GameObject Selector_RED;
-	public static Vector3 pizzlePosition;
+	public static Vector3 puzzlePosition;
 	
 	private float selNear = .5f;
 	private float selFar = .5f;
 	private GameObject[] tempT = new GameObject[MaxFinger];
 	private Vector2[] MousePosition = new Vector2[MaxFinger * 4];
-	private float pizzleheight = 2f;
+	private float puzzleHeight = 2f;
 	static WWW www = null;
 	public static float RotateTimer = 0f;
 	public static bool isRotate = false;
@@ -103,10 +103,10 @@ public class MapMovement : MonoBehaviour {
 						
 						tempT[InputController.fingerId] = hit.collider.gameObject;
 						if(hit.collider.name.StartsWith(MapData.BlockPuzzleName)){
-							pizzlePosition = hit.collider.transform.position;
+							puzzlePosition = hit.collider.transform.position;
 							tempT[InputController.fingerId] = hit.collider.transform.gameObject;
-							tempT[InputController.fingerId].transform.position = GetMousePosition(pizzleheight);
-			Selector.transform.position = new Vector3(hit.collider.transform.position.x,pizzleheight + selNear,hit.collider.transform.position.z);
+							tempT[InputController.fingerId].transform.position = GetMousePosition(puzzleHeight);
+			Selector.transform.position = new Vector3(hit.collider.transform.position.x,puzzleHeight + selNear,hit.collider.transform.position.z);
 						}
 						else{
 							ButtonTrigger ButtonCheck = hit.collider.GetComponent<ButtonTrigger>();
@@ -124,8 +124,8 @@ public class MapMovement : MonoBehaviour {
 				}
 				if(tempT[InputController.fingerId] != null){
 					if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockPuzzleName)){
-						tempT[InputController.fingerId].transform.position = GetMousePosition(pizzleheight);
-		Selector.transform.position = new Vector3(tempT[InputController.fingerId].transform.position.x,pizzleheight + selNear,tempT[InputController.fingerId].transform.position.z);
+						tempT[InputController.fingerId].transform.position = GetMousePosition(puzzleHeight);
+		Selector.transform.position = new Vector3(tempT[InputController.fingerId].transform.position.x,puzzleHeight + selNear,tempT[InputController.fingerId].transform.position.z);
 						continue;
 					}else{
 						if(MousePosition[InputController.fingerId + MaxFinger].x <= 0 && Vector2.Distance(MousePosition[InputController.fingerId] , InputController.position) > 2f){
@@ -273,7 +273,7 @@ public class MapMovement : MonoBehaviour {
 								}
 							}
 						}
-						tempT[InputController.fingerId].transform.position = pizzlePosition;
+						tempT[InputController.fingerId].transform.position = puzzlePosition;
 						tempT[InputController.fingerId].layer = 9;
 						tempT[InputController.fingerId] = null;
 						continue;

@@ -174,7 +174,7 @@ public class MenuControl : MonoBehaviour {
 		return new Rect(a.x + b.x, a.y + b.y, b.width, b.height);
 	}
 
-	public static int[] StirngtoIntArray (string data) {
+	public static int[] StringtoIntArray (string data) {
 		int[] array = new int[data.Length];
 		for (int i = 0; i < data.Length; i++) {
 			array[i] = data[i] - '0';
@@ -182,7 +182,7 @@ public class MenuControl : MonoBehaviour {
 		return array;
 	}
 
-	public static bool[] StirngtoBoolArray (string data) {
+	public static bool[] StringtoBoolArray (string data) {
 		bool[] array = new bool[data.Length];
 		for (int i = 0; i < data.Length; i++) {
 			array[i] = data[i] == '1';
@@ -199,8 +199,8 @@ public class MenuControl : MonoBehaviour {
 	}
 
 	public static void getLevelStarData (int level) {
-		int[] stars = StirngtoIntArray(PlayerPrefs.GetString("StageStar" + GameMode + level));
-		bool[] perfects = StirngtoBoolArray(PlayerPrefs.GetString("StagePerfect" + GameMode + level));
+		int[] stars = StringtoIntArray(PlayerPrefs.GetString("StageStar" + GameMode + level));
+		bool[] perfects = StringtoBoolArray(PlayerPrefs.GetString("StagePerfect" + GameMode + level));
 		for (int i = 0; i < StageMax; i++) {
 			LevelStars[i] = i < stars.Length ? stars[i] : 0;
 			LevelPerfects[i] = i < perfects.Length && perfects[i];

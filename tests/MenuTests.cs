@@ -201,8 +201,8 @@ public class MenuTests
 	[Fact]
 	public void StarAndPerfectStringsConvert()
 	{
-		Assert.Equal(new[] { 0, 3, 1, 2 }, MenuControl.StirngtoIntArray("0312"));
-		Assert.Equal(new[] { false, true, true, false }, MenuControl.StirngtoBoolArray("0110"));
+		Assert.Equal(new[] { 0, 3, 1, 2 }, MenuControl.StringtoIntArray("0312"));
+		Assert.Equal(new[] { false, true, true, false }, MenuControl.StringtoBoolArray("0110"));
 		Assert.Equal("101", MenuControl.BoolArraytoString(new[] { true, false, true }));
 	}
 
