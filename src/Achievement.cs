@@ -383,10 +383,10 @@ public class Achievement : MonoBehaviour
 			break;
 	
 		case ACH.case14:
-			bool[] tempbool22 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+0, "0000000000"));
-			for(int i1=0;i1<tempbool22.Length;i1++)
+			bool[] stagePerfect0 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+0, "0000000000"));
+			for(int i1=0;i1<stagePerfect0.Length;i1++)
 			{
-				if(!tempbool22[i1])
+				if(!stagePerfect0[i1])
 				{
 					return false;					
 				}
@@ -395,10 +395,10 @@ public class Achievement : MonoBehaviour
 			j= (int)LevelClearTime[0];
 			break;
 		case ACH.case15:
-			bool[] tempbool33 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+1, "0000000000"));
-			for(int i1=0;i1<tempbool33.Length;i1++)
+			bool[] stagePerfect1 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+1, "0000000000"));
+			for(int i1=0;i1<stagePerfect1.Length;i1++)
 			{
-				if(!tempbool33[i1])
+				if(!stagePerfect1[i1])
 				{
 					return false;					
 				}
@@ -407,10 +407,10 @@ public class Achievement : MonoBehaviour
 			j= (int)LevelClearTime[1];
 			break;
 		case ACH.case16:
-			bool[] tempbool44 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+2, "0000000000"));
-			for(int i1=0;i1<tempbool44.Length;i1++)
+			bool[] stagePerfect2 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+2, "0000000000"));
+			for(int i1=0;i1<stagePerfect2.Length;i1++)
 			{
-				if(!tempbool44[i1])
+				if(!stagePerfect2[i1])
 				{
 					return false;					
 				}
@@ -419,10 +419,10 @@ public class Achievement : MonoBehaviour
 			j= (int)LevelClearTime[2];
 			break;
 		case ACH.case17:
-			bool[] tempbool55 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+3, "0000000000"));
-			for(int i1=0;i1<tempbool55.Length;i1++)
+			bool[] stagePerfect3 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+3, "0000000000"));
+			for(int i1=0;i1<stagePerfect3.Length;i1++)
 			{
-				if(!tempbool55[i1])
+				if(!stagePerfect3[i1])
 				{
 					return false;					
 				}
@@ -431,10 +431,10 @@ public class Achievement : MonoBehaviour
 			j= (int)LevelClearTime[3];
 			break;
 		case ACH.case18:
-			bool[] tempbool66 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+4, "0000000000"));
-			for(int i1=0;i1<tempbool66.Length;i1++)
+			bool[] stagePerfect4 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+4, "0000000000"));
+			for(int i1=0;i1<stagePerfect4.Length;i1++)
 			{
-				if(!tempbool66[i1])
+				if(!stagePerfect4[i1])
 				{
 					return false;					
 				}
@@ -444,10 +444,10 @@ public class Achievement : MonoBehaviour
 			break;
 			
 		case ACH.case27:
-			bool[] tempbool6666 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+5, "0000000000"));
-			for(int i1=0;i1<tempbool6666.Length;i1++)
+			bool[] stagePerfect5 = MenuControl.StringtoBoolArray(PlayerPrefs.GetString("StagePerfect"+MenuControl.GameMode+5, "0000000000"));
+			for(int i1=0;i1<stagePerfect5.Length;i1++)
 			{
-				if(!tempbool6666[i1])
+				if(!stagePerfect5[i1])
 				{
 					return false;					
 				}

@@ -81,15 +81,15 @@ public class DrawMainMenu_Tex : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.5f);
 			
-		bool temp = true;
+		bool fadeIn = true;
 		float alpha = 0.0F;
 		//碴字後出現光圈
 		while(MenuControl.ChangeMenuAniisFinished && this.enabled)
 		{
-			if(temp)
+			if(fadeIn)
 			{
 					   alpha+=Time.deltaTime;
-					   if(alpha>=1){alpha=1;temp=false;}
+					   if(alpha>=1){alpha=1;fadeIn=false;}
 					   
 						foreach(Transform BarButton in Glow.transform)
 						{
@@ -100,7 +100,7 @@ public class DrawMainMenu_Tex : MonoBehaviour
 			}
 			else
 			{
-						if(alpha<=0){alpha=0;temp=true;}
+						if(alpha<=0){alpha=0;fadeIn=true;}
 					   alpha-=Time.deltaTime;
 					   
 						foreach(Transform BarButton in Glow.transform)

@@ -71,9 +71,9 @@ public class DrawScoreFont : MonoBehaviour {
 	
 	public IEnumerator DrawNum(int num , float x , float y , float z, float delay , bool BigtoSmall){
 		if(num == 0){
-			GameObject ttt = (GameObject)Instantiate(numFont[num] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
-			ttt.transform.localScale = FontScale;
-			ttt.transform.parent = AllFont.transform;
+			GameObject aTemp = (GameObject)Instantiate(numFont[num] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
+			aTemp.transform.localScale = FontScale;
+			aTemp.transform.parent = AllFont.transform;
 			yield return 0;
 		}
 		
@@ -90,9 +90,9 @@ public class DrawScoreFont : MonoBehaviour {
 				temp /= 10;
 				font = num / temp;
 				num -= font * temp;
-				GameObject ttt = (GameObject)Instantiate(numFont[font] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
-				ttt.transform.localScale = FontScale;
-				ttt.transform.parent = AllFont.transform;
+				GameObject aTemp = (GameObject)Instantiate(numFont[font] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
+				aTemp.transform.localScale = FontScale;
+				aTemp.transform.parent = AllFont.transform;
 				x += FontWidth;
 				yield return new WaitForSeconds(delay);
 			}
@@ -105,9 +105,9 @@ public class DrawScoreFont : MonoBehaviour {
 	
 	public IEnumerator DrawCountNum(int num , float x , float y , float z, float delay){
 		if(num == 0){
-			GameObject ttt = (GameObject)Instantiate(numFont[num] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
-			ttt.transform.localScale = FontScale;
-			ttt.transform.parent = AllFont.transform;
+			GameObject aTemp = (GameObject)Instantiate(numFont[num] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
+			aTemp.transform.localScale = FontScale;
+			aTemp.transform.parent = AllFont.transform;
 			yield break;
 		}
 		
@@ -115,14 +115,14 @@ public class DrawScoreFont : MonoBehaviour {
 		do{
 			int font = 0; 
 			int target = num % temp;
-			GameObject ttt = null ;
+			GameObject aTemp = null ;
 			while(font <= target && WinLoseControl.isScoring){
-				if(ttt != null){
-					DestroyImmediate(ttt);
+				if(aTemp != null){
+					DestroyImmediate(aTemp);
 				}
-				ttt = (GameObject)Instantiate(numFont[font] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
-				ttt.transform.localScale = FontScale;
-				ttt.transform.parent = AllFont.transform;
+				aTemp = (GameObject)Instantiate(numFont[font] , new Vector3(x,y,z) , Quaternion.Euler(0 , 180 , 0));
+				aTemp.transform.localScale = FontScale;
+				aTemp.transform.parent = AllFont.transform;
 				font++;
 				yield return new WaitForSeconds(delay);
 			}

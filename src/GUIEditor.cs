@@ -175,8 +175,8 @@ public class GUIEditor : MonoBehaviour {
 			for(int i=0;i<MapData.MAXBlockSize;i++)
 			{	
 				fs.WriteByte( (byte)(MapData.BlocksData[i] + ByteOff) );
-				int tmp = (int)Mathf.Round(GameObject.Find(MapData.BlockName + MapData.BlockNamePlus + i).transform.eulerAngles.y /60 + MapData.BlockRotateOff[MapData.BlocksData[i]]);
-				fs.WriteByte( (byte)(tmp + ByteOff) );
+				int rotate = (int)Mathf.Round(GameObject.Find(MapData.BlockName + MapData.BlockNamePlus + i).transform.eulerAngles.y /60 + MapData.BlockRotateOff[MapData.BlocksData[i]]);
+				fs.WriteByte( (byte)(rotate + ByteOff) );
 				fs.WriteByte( (byte)(MapData.BlocksHole[i] + ByteOff) );
 				fs.WriteByte( (byte)(MapData.BlocksItems[i] + ByteOff) );
 			}

@@ -48,13 +48,13 @@ public class LevelStartAnimation : MonoBehaviour {
 	IEnumerator Jump()
 	{
 		JumpCount++;
-		GameObject isMelo=AniMelo.transform.GetChild(0).gameObject;
+		GameObject melo=AniMelo.transform.GetChild(0).gameObject;
 
 		iTween.MoveAdd(AniMelo, iTween.Hash("x" , JumpWidth ,"time" , 0.4f ,"delay", 0.0f,"easetype",iTween.EaseType.linear));
-		iTween.MoveAdd(isMelo, iTween.Hash("z" , JumpHeight ,"time" , 0.2f ,"delay", 0.0f,"easetype",iTween.EaseType.easeOutQuad));
+		iTween.MoveAdd(melo, iTween.Hash("z" , JumpHeight ,"time" , 0.2f ,"delay", 0.0f,"easetype",iTween.EaseType.easeOutQuad));
 		iTween.ScaleTo(AniMelo,iTween.Hash("z",1.0f ,"time" , 0.2f ,"delay", 0.0f,"easetype",iTween.EaseType.easeOutExpo));
 
-		iTween.MoveAdd(isMelo, iTween.Hash("z" , -JumpHeight ,"time" , 0.2f ,"delay", 0.21f,"easetype",iTween.EaseType.easeInQuad));
+		iTween.MoveAdd(melo, iTween.Hash("z" , -JumpHeight ,"time" , 0.2f ,"delay", 0.21f,"easetype",iTween.EaseType.easeInQuad));
 		iTween.ScaleTo(AniMelo,iTween.Hash("z",JumpScale ,"time" , 0.2f ,"delay", 0.21f,"easetype",iTween.EaseType.easeInExpo));
 
 

@@ -240,9 +240,9 @@ public static class MapData
 	{
 		try {
 			TextAsset EXMap = Resources.Load (LoadStagePath + GetMapNum() , typeof(TextAsset)) as TextAsset;
-			byte[] MapData = EXMap.bytes;
+			byte[] data = EXMap.bytes;
 			
-			if (MapData != null) {
+			if (data != null) {
 				Debug.Log ("Load Data");
 				BlocksData = new int[MAXBlockSize + MAXPuzzleSize];
 				BlocksRotate = new int[MAXBlockSize + MAXPuzzleSize];
@@ -250,18 +250,18 @@ public static class MapData
 				BlocksItems = new int[MAXBlockSize + MAXPuzzleSize];
 				
 				MAXTimer = 120.0f;
-				PlayerPlace = MapData [1];
-				PlayerSide = MapData [2];
-				ClearPlace = MapData [3];
-				ClearSide = MapData [4];		
+				PlayerPlace = data [1];
+				PlayerSide = data [2];
+				ClearPlace = data [3];
+				ClearSide = data [4];		
 
 				int count = 5;
 					
 				for (int SuitCount = 0; SuitCount < MAXBlockSize + MAXPuzzleSize ; SuitCount++) {
-					BlocksData [SuitCount] = MapData [count++] - GUIEditor.ByteOff;
-					BlocksRotate [SuitCount] = MapData [count++] - GUIEditor.ByteOff;
-					BlocksHole [SuitCount] = MapData [count++] - GUIEditor.ByteOff;
-					BlocksItems [SuitCount] = MapData [count++] - GUIEditor.ByteOff;
+					BlocksData [SuitCount] = data [count++] - GUIEditor.ByteOff;
+					BlocksRotate [SuitCount] = data [count++] - GUIEditor.ByteOff;
+					BlocksHole [SuitCount] = data [count++] - GUIEditor.ByteOff;
+					BlocksItems [SuitCount] = data [count++] - GUIEditor.ByteOff;
 				}
 				
 				Debug.Log ("LOAD FINISH");
@@ -542,12 +542,12 @@ public static class MapData
 	
 	public static void SetBlock( int count , string Startname , Vector3 position , bool ClearPre){
 		if(ClearPre){
-			GameObject TouchMarkTemp = GameObject.Find(Startname+BlockNamePlus+count);
-			if(TouchMarkTemp != null){
-				foreach(iTweenPath aPath in TouchMarkTemp.GetComponents<iTweenPath>()){
+			GameObject PreBlock = GameObject.Find(Startname+BlockNamePlus+count);
+			if(PreBlock != null){
+				foreach(iTweenPath aPath in PreBlock.GetComponents<iTweenPath>()){
 					iTweenPath.ClearPath(aPath.pathName);
 				}
-				GameObject.Destroy(TouchMarkTemp);
+				GameObject.Destroy(PreBlock);
 			}
 		}
 		GameObject obj = (GameObject)GameObject.Instantiate(Block[BlocksData[count]] , position , Quaternion.Euler(0 , 60 * (BlocksRotate[count] - BlockRotateOff[ BlocksData[count] ]) , 0));

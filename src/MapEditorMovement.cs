@@ -22,7 +22,7 @@ public class MapEditorMovement : MonoBehaviour {
 	public static bool isBroken = false;
 	public static bool isRecover = true;
 	public static bool CantRotateHole = false;
-	private GameObject[] tempT = new GameObject[4];
+	private GameObject[] TouchObject = new GameObject[4];
 	private Vector2[] MousePosition = new Vector2[4];
 	private float puzzleHeight = 2.0f;
 	
@@ -54,7 +54,7 @@ public class MapEditorMovement : MonoBehaviour {
 		{
 			if(InputController.getTouchDown(i))
 			{
-				tempT[InputController.fingerId] = null;
+				TouchObject[InputController.fingerId] = null;
 				Ray ray;
 				RaycastHit hit;
 				ray = Camera.main.ScreenPointToRay(InputController.position );
@@ -67,8 +67,8 @@ public class MapEditorMovement : MonoBehaviour {
 					}
 					else if(hit.collider.name.StartsWith(MapData.TouchMarkName))
 					{
-						GameObject[] aa = getNearBlocks(MapData.Blocks.transform, hit.collider.transform);
-						if( aa != null)
+						GameObject[] nearBlocks = getNearBlocks(MapData.Blocks.transform, hit.collider.transform);
+						if( nearBlocks != null)
 						{
 							Selector.transform.position = new Vector3( hit.collider.transform.position.x,selFar,hit.collider.transform.position.z);
 						}
@@ -86,13 +86,13 @@ public class MapEditorMovement : MonoBehaviour {
 					}
 					MousePosition[InputController.fingerId] = InputController.position; 
 					
-					tempT[InputController.fingerId] = hit.collider.gameObject;
+					TouchObject[InputController.fingerId] = hit.collider.gameObject;
 					
 					if(hit.collider.name.StartsWith(EditorItemName)|| hit.collider.name.StartsWith(EditorBlockName) )
 					{
 						puzzlePosition = hit.collider.transform.position;
-						tempT[InputController.fingerId] =  hit.collider.transform.gameObject;
-						tempT[InputController.fingerId].transform.position = 
+						TouchObject[InputController.fingerId] =  hit.collider.transform.gameObject;
+						TouchObject[InputController.fingerId].transform.position = 
 							GetMousePosition(puzzleHeight);
 						Selector.transform.position = new Vector3( hit.collider.transform.position.x,puzzleHeight+selNear,hit.collider.transform.position.z);
 					}
@@ -109,68 +109,68 @@ public class MapEditorMovement : MonoBehaviour {
 			}
 			else if(InputController.getTouch(i))
 			{
-				if(tempT[InputController.fingerId] != null)
+				if(TouchObject[InputController.fingerId] != null)
 				{
-					if(tempT[InputController.fingerId].name.StartsWith(EditorBlockName)||
-						tempT[InputController.fingerId].name.StartsWith(EditorItemName))
+					if(TouchObject[InputController.fingerId].name.StartsWith(EditorBlockName)||
+						TouchObject[InputController.fingerId].name.StartsWith(EditorItemName))
 					{
-						tempT[InputController.fingerId].transform.position = 
+						TouchObject[InputController.fingerId].transform.position = 
 							GetMousePosition(puzzleHeight);
-						Selector.transform.position = new Vector3(tempT[InputController.fingerId].transform.position.x,puzzleHeight + selNear, tempT[InputController.fingerId].transform.position.z);
+						Selector.transform.position = new Vector3(TouchObject[InputController.fingerId].transform.position.x,puzzleHeight + selNear, TouchObject[InputController.fingerId].transform.position.z);
 						continue;
 					}
 					else if(InputController.position.x - MousePosition[InputController.fingerId].x > GesRange && 
-						tempT[InputController.fingerId] != null)
+						TouchObject[InputController.fingerId] != null)
 					{
-						if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockName))
+						if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockName))
 						{
-							if(CheckRotate1(tempT[InputController.fingerId]))
+							if(CheckRotate1(TouchObject[InputController.fingerId]))
 							{
-								Rotate1(tempT[InputController.fingerId] , true);
+								Rotate1(TouchObject[InputController.fingerId] , true);
 							}
 						}
-						else if(tempT[InputController.fingerId].name.StartsWith(MapData.TouchMarkName))
+						else if(TouchObject[InputController.fingerId].name.StartsWith(MapData.TouchMarkName))
 						{
-							GameObject[] aa = getNearBlocks(MapData.Blocks.transform, tempT[InputController.fingerId].transform);
-							if(aa != null)
+							GameObject[] nearBlocks = getNearBlocks(MapData.Blocks.transform, TouchObject[InputController.fingerId].transform);
+							if(nearBlocks != null)
 							{
-								if( CheckRotate3(aa)  )
+								if( CheckRotate3(nearBlocks)  )
 								{
-									Rotate3(aa , true);
+									Rotate3(nearBlocks , true);
 								}
 							}
 						}
 						
-						tempT[InputController.fingerId] = null;
+						TouchObject[InputController.fingerId] = null;
 						Selector.transform.position = def;
 						continue;
 						
 					}
 					else if(InputController.position.x - MousePosition[InputController.fingerId].x < -GesRange && 
-						tempT[InputController.fingerId] != null)
+						TouchObject[InputController.fingerId] != null)
 					{
-						if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockName))
+						if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockName))
 						{
-							if( CheckRotate1(tempT[InputController.fingerId])  )
+							if( CheckRotate1(TouchObject[InputController.fingerId])  )
 							{
-								Rotate1(tempT[InputController.fingerId] ,false);
+								Rotate1(TouchObject[InputController.fingerId] ,false);
 							}
 								
 						}
-						else if(tempT[InputController.fingerId].name.StartsWith(MapData.TouchMarkName))
+						else if(TouchObject[InputController.fingerId].name.StartsWith(MapData.TouchMarkName))
 						{
-							GameObject[] aa = getNearBlocks(MapData.Blocks.transform, tempT[InputController.fingerId].transform);
-							if(aa != null)
+							GameObject[] nearBlocks = getNearBlocks(MapData.Blocks.transform, TouchObject[InputController.fingerId].transform);
+							if(nearBlocks != null)
 							{
-								if( CheckRotate3(aa)  )
+								if( CheckRotate3(nearBlocks)  )
 								{
-									Rotate3(aa , false);
+									Rotate3(nearBlocks , false);
 								}
 							}
 						}
 						
 						
-						tempT[InputController.fingerId] =  null;
+						TouchObject[InputController.fingerId] =  null;
 						Selector.transform.position = def;
 						continue;
 					}
@@ -191,13 +191,13 @@ public class MapEditorMovement : MonoBehaviour {
 			else if(InputController.getTouchUp(i))
 			{
 				Selector.transform.position = def;
-				if(tempT[InputController.fingerId] != null)
+				if(TouchObject[InputController.fingerId] != null)
 				{
-					if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockName))
+					if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockName))
 					{
 						if(CantRotateHole)
 						{
-							if(tempT[InputController.fingerId].transform.position.y < 0.0f)
+							if(TouchObject[InputController.fingerId].transform.position.y < 0.0f)
 							{
 								
 								continue;
@@ -205,35 +205,35 @@ public class MapEditorMovement : MonoBehaviour {
 							}
 						}
 						
-						if( CheckRotate1(tempT[InputController.fingerId]) )
+						if( CheckRotate1(TouchObject[InputController.fingerId]) )
 						{
-							Rotate1(tempT[InputController.fingerId],isClickRight);
+							Rotate1(TouchObject[InputController.fingerId],isClickRight);
 						}
 						continue;
 						
 					}
-					else if(tempT[InputController.fingerId].name.StartsWith(MapData.TouchMarkName))
+					else if(TouchObject[InputController.fingerId].name.StartsWith(MapData.TouchMarkName))
 					{
 						 		
-						GameObject[] aa = getNearBlocks(MapData.Blocks.transform, tempT[InputController.fingerId].transform);
-						if(aa != null)
+						GameObject[] nearBlocks = getNearBlocks(MapData.Blocks.transform, TouchObject[InputController.fingerId].transform);
+						if(nearBlocks != null)
 						{
-							if( !CheckRotate3(aa)  )
+							if( !CheckRotate3(nearBlocks)  )
 							{
 								continue;
 							}
-							Rotate3(aa,isClickRight);
+							Rotate3(nearBlocks,isClickRight);
 							continue;
 						}
 					}
-					else if(tempT[InputController.fingerId].name.StartsWith(EditorBlockName)||
-						tempT[InputController.fingerId].name.StartsWith(EditorItemName))
+					else if(TouchObject[InputController.fingerId].name.StartsWith(EditorBlockName)||
+						TouchObject[InputController.fingerId].name.StartsWith(EditorItemName))
 					{
 						Ray ray;
 						ray = Camera.main.ScreenPointToRay(InputController.position);
-						tempT[InputController.fingerId].layer = 2;
+						TouchObject[InputController.fingerId].layer = 2;
 						RaycastHit hit;
-						if(Physics.Raycast(ray, out hit) && tempT[InputController.fingerId].name.StartsWith(EditorBlockName))
+						if(Physics.Raycast(ray, out hit) && TouchObject[InputController.fingerId].name.StartsWith(EditorBlockName))
 						{
 							if(hit.collider.name.StartsWith(MapData.BlockName) || hit.collider.name.StartsWith(MapData.BlockPuzzleName))
 							{
@@ -243,42 +243,42 @@ public class MapEditorMovement : MonoBehaviour {
 								if(hit.collider.name.StartsWith(MapData.BlockName))
 								{
 									id = getBlockNum(hit.collider.name);
-									MapData.BlocksData[id] = getNum(tempT[InputController.fingerId].name, EditorBlockName);
+									MapData.BlocksData[id] = getNum(TouchObject[InputController.fingerId].name, EditorBlockName);
 									MapData.BlocksHole[id] = BlackState;
 									MapData.SetBlock(id,MapData.BlockName,hit.collider.transform.position , true);
 								}
 								else
 								{
 									id = getPuzzleNum(hit.collider.name);
-									MapData.BlocksData[id] = getNum(tempT[InputController.fingerId].name, EditorBlockName);
+									MapData.BlocksData[id] = getNum(TouchObject[InputController.fingerId].name, EditorBlockName);
 									MapData.BlocksHole[id] = BlackState;
 									MapData.SetBlock(id,MapData.BlockPuzzleName,hit.collider.transform.position , true);
 								}
 								
-								tempT[InputController.fingerId].transform.position = puzzlePosition;
-								tempT[InputController.fingerId].layer= 9;
+								TouchObject[InputController.fingerId].transform.position = puzzlePosition;
+								TouchObject[InputController.fingerId].layer= 9;
 								
 							}
 							else
 							{
-								tempT[InputController.fingerId].transform.position = puzzlePosition;
-								tempT[InputController.fingerId].layer= 9;
+								TouchObject[InputController.fingerId].transform.position = puzzlePosition;
+								TouchObject[InputController.fingerId].layer= 9;
 							}
 						}
-						else if(Physics.Raycast(ray, out hit) && tempT[InputController.fingerId].name.StartsWith(EditorItemName))
+						else if(Physics.Raycast(ray, out hit) && TouchObject[InputController.fingerId].name.StartsWith(EditorItemName))
 						{
-							MapData.SetItem(hit.collider.gameObject , getNum(tempT[InputController.fingerId].name, EditorItemName)+1);
+							MapData.SetItem(hit.collider.gameObject , getNum(TouchObject[InputController.fingerId].name, EditorItemName)+1);
 						
-							tempT[InputController.fingerId].transform.position = puzzlePosition;
-							tempT[InputController.fingerId].layer= 9;
+							TouchObject[InputController.fingerId].transform.position = puzzlePosition;
+							TouchObject[InputController.fingerId].layer= 9;
 						}
 						else
 						{
-							tempT[InputController.fingerId].transform.position = puzzlePosition;
-							tempT[InputController.fingerId].layer= 9;
+							TouchObject[InputController.fingerId].transform.position = puzzlePosition;
+							TouchObject[InputController.fingerId].layer= 9;
 						}
 						
-						tempT[InputController.fingerId] = null;
+						TouchObject[InputController.fingerId] = null;
 						continue;
 				
 					}
@@ -327,9 +327,9 @@ public class MapEditorMovement : MonoBehaviour {
 	{
 		Vector3 pos = (Vector3)InputController.position;
 		pos.z = 0.0f;
-		Vector3 hoge = Camera.main.ScreenToWorldPoint(pos);
-		hoge.y = z;
-		return hoge;
+		Vector3 worldPos = Camera.main.ScreenToWorldPoint(pos);
+		worldPos.y = z;
+		return worldPos;
 	}
 	
 	public void PuzzleMouseDown()
@@ -357,8 +357,8 @@ public class MapEditorMovement : MonoBehaviour {
 	}
 	public static void SETBlockMaterial(GameObject tar , int state)
 	{
-		float gg = 1.0f - 0.5f*(((float) state)) /  ((float)Block.MaxRotate);
-		tar.renderer.material.SetColor ("_Color",  new Color( gg , gg , gg ,1));
+		float gray = 1.0f - 0.5f*(((float) state)) /  ((float)Block.MaxRotate);
+		tar.renderer.material.SetColor ("_Color",  new Color( gray , gray , gray ,1));
 	}
 	public static void BreakBlock(GameObject tar)
 	{
@@ -432,14 +432,14 @@ public class MapEditorMovement : MonoBehaviour {
 	
 	public GameObject[] getNearBlocks(Transform childs , Transform center)
 	{
-		GameObject[] th = new GameObject[3];
+		GameObject[] near = new GameObject[3];
 		int count = 0;
 		foreach (Transform tran in childs)
 		{
 			{
 				if( Vector3.Distance( tran.position , center.position) < MapData.BlockRadius +0.1)
 				{
-					th[count] = tran.gameObject;
+					near[count] = tran.gameObject;
 					count ++;
 					if(count >= 3)
 					{
@@ -451,48 +451,48 @@ public class MapEditorMovement : MonoBehaviour {
 		if(count < 3)
 			return null;
 		
-		GameObject tempGO2 = null;
-		if(th[0].transform.position.z == th[1].transform.position.z)//Verticle
+		GameObject swap = null;
+		if(near[0].transform.position.z == near[1].transform.position.z)//Verticle
 		{
-			if( th[0].transform.position.z < th[2].transform.position.z)
+			if( near[0].transform.position.z < near[2].transform.position.z)
 			{
-				if(th[0].transform.position.x < th[1].transform.position.x)
+				if(near[0].transform.position.x < near[1].transform.position.x)
 				{
-					tempGO2 = th[0];
-					th[0] = th[1];
-					th[1] = tempGO2;
+					swap = near[0];
+					near[0] = near[1];
+					near[1] = swap;
 				}
 			}
 			else
 			{
-				if(th[0].transform.position.x > th[1].transform.position.x)
+				if(near[0].transform.position.x > near[1].transform.position.x)
 				{
-					tempGO2 = th[0];
-					th[0] = th[1];
-					th[1] = tempGO2;
+					swap = near[0];
+					near[0] = near[1];
+					near[1] = swap;
 				}
 			}
 			
 		}
-		else if(th[0].transform.position.z < th[1].transform.position.z)//topLeft - botRight
+		else if(near[0].transform.position.z < near[1].transform.position.z)//topLeft - botRight
 		{
-			if(th[0].transform.position.x > th[2].transform.position.x)
+			if(near[0].transform.position.x > near[2].transform.position.x)
 			{
-				tempGO2 = th[0];
-				th[0] = th[1];
-				th[1] = tempGO2; 
+				swap = near[0];
+				near[0] = near[1];
+				near[1] = swap; 
 			}
 		}
 		else// TopRight - botLeft
 		{
-			if(th[0].transform.position.x < th[2].transform.position.x)
+			if(near[0].transform.position.x < near[2].transform.position.x)
 			{
-				tempGO2 = th[0];
-				th[0] = th[1];
-				th[1] = tempGO2; 
+				swap = near[0];
+				near[0] = near[1];
+				near[1] = swap; 
 			}
 		}
-		return th;
+		return near;
 		
 		
 	}

@@ -13,7 +13,7 @@ public class MapMovement : MonoBehaviour {
 	
 	private float selNear = .5f;
 	private float selFar = .5f;
-	private GameObject[] tempT = new GameObject[MaxFinger];
+	private GameObject[] TouchObject = new GameObject[MaxFinger];
 	private Vector2[] MousePosition = new Vector2[MaxFinger * 4];
 	private float puzzleHeight = 2f;
 	static WWW www = null;
@@ -80,7 +80,7 @@ public class MapMovement : MonoBehaviour {
 				if (InputController.fingerId >= MaxFinger) {
 					continue ;
 				}
-				tempT[InputController.fingerId] = null; //Finger index id
+				TouchObject[InputController.fingerId] = null; //Finger index id
 				Ray ray = Camera.main.ScreenPointToRay(InputController.position);
 				RaycastHit hit;
 				if (Physics.Raycast(ray, out hit)) {
@@ -88,8 +88,8 @@ public class MapMovement : MonoBehaviour {
 							Selector.transform.position = new Vector3(hit.collider.transform.position.x,selNear,hit.collider.transform.position.z);
 						}
 						else if(hit.collider.name.StartsWith(MapData.TouchMarkName)){
-							GameObject[] tempo = getNearBlocks(MapData.Blocks.transform, hit.collider.transform);
-							if(tempo != null){
+							GameObject[] nearBlocks = getNearBlocks(MapData.Blocks.transform, hit.collider.transform);
+							if(nearBlocks != null){
 							Selector.transform.position = new Vector3(hit.collider.transform.position.x,selFar,hit.collider.transform.position.z);
 							}
 						}
@@ -101,11 +101,11 @@ public class MapMovement : MonoBehaviour {
 						MousePosition[InputController.fingerId + MaxFinger] = Vector2.zero;
 						MousePosition[InputController.fingerId + MaxFinger * 2] = Vector2.zero;
 						
-						tempT[InputController.fingerId] = hit.collider.gameObject;
+						TouchObject[InputController.fingerId] = hit.collider.gameObject;
 						if(hit.collider.name.StartsWith(MapData.BlockPuzzleName)){
 							puzzlePosition = hit.collider.transform.position;
-							tempT[InputController.fingerId] = hit.collider.transform.gameObject;
-							tempT[InputController.fingerId].transform.position = GetMousePosition(puzzleHeight);
+							TouchObject[InputController.fingerId] = hit.collider.transform.gameObject;
+							TouchObject[InputController.fingerId].transform.position = GetMousePosition(puzzleHeight);
 			Selector.transform.position = new Vector3(hit.collider.transform.position.x,puzzleHeight + selNear,hit.collider.transform.position.z);
 						}
 						else{
@@ -122,10 +122,10 @@ public class MapMovement : MonoBehaviour {
 				if (InputController.fingerId >= MaxFinger) {
 					continue ;
 				}
-				if(tempT[InputController.fingerId] != null){
-					if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockPuzzleName)){
-						tempT[InputController.fingerId].transform.position = GetMousePosition(puzzleHeight);
-		Selector.transform.position = new Vector3(tempT[InputController.fingerId].transform.position.x,puzzleHeight + selNear,tempT[InputController.fingerId].transform.position.z);
+				if(TouchObject[InputController.fingerId] != null){
+					if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockPuzzleName)){
+						TouchObject[InputController.fingerId].transform.position = GetMousePosition(puzzleHeight);
+		Selector.transform.position = new Vector3(TouchObject[InputController.fingerId].transform.position.x,puzzleHeight + selNear,TouchObject[InputController.fingerId].transform.position.z);
 						continue;
 					}else{
 						if(MousePosition[InputController.fingerId + MaxFinger].x <= 0 && Vector2.Distance(MousePosition[InputController.fingerId] , InputController.position) > 2f){
@@ -148,36 +148,36 @@ public class MapMovement : MonoBehaviour {
 				}
 				Selector.transform.position = def;
 				Selector_RED.transform.position = def;
-				if(tempT[InputController.fingerId] != null ){
+				if(TouchObject[InputController.fingerId] != null ){
 					if(Vector2.Distance(MousePosition[InputController.fingerId] , InputController.position) < MapData.BlockScreenWidth / 5 || MousePosition[InputController.fingerId + MaxFinger].x <= 0){
 					
-						if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockName)){
+						if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockName)){
 							if(CantRotateHole){
-								if(tempT[InputController.fingerId].transform.position.y < 0){
+								if(TouchObject[InputController.fingerId].transform.position.y < 0){
 									continue;
 								}
 							}
-							if(CheckRotate1(tempT[InputController.fingerId])){
-								Rotate1(tempT[InputController.fingerId], isClickRight);
+							if(CheckRotate1(TouchObject[InputController.fingerId])){
+								Rotate1(TouchObject[InputController.fingerId], isClickRight);
 							}
-							tempT[InputController.fingerId] = null;
+							TouchObject[InputController.fingerId] = null;
 							continue;
-						}else if(tempT[InputController.fingerId].name.StartsWith(MapData.TouchMarkName)){
-							GameObject[] tempo = getNearBlocks(MapData.Blocks.transform, tempT[InputController.fingerId].transform);
-							if(tempo != null){
-								if(!CheckRotate3(tempo)){
+						}else if(TouchObject[InputController.fingerId].name.StartsWith(MapData.TouchMarkName)){
+							GameObject[] nearBlocks = getNearBlocks(MapData.Blocks.transform, TouchObject[InputController.fingerId].transform);
+							if(nearBlocks != null){
+								if(!CheckRotate3(nearBlocks)){
 									continue;
 								}
-								Rotate3(tempo, isClickRight);
-								tempT[InputController.fingerId] = null;
+								Rotate3(nearBlocks, isClickRight);
+								TouchObject[InputController.fingerId] = null;
 								continue;
 							}
 						}
 						
 						
 					}else{// double finger move block
-						if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockName) || tempT[InputController.fingerId].name.StartsWith(MapData.TouchMarkName)){
-						Vector3 tempCenter = Camera.main.WorldToScreenPoint(tempT[InputController.fingerId].transform.position);
+						if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockName) || TouchObject[InputController.fingerId].name.StartsWith(MapData.TouchMarkName)){
+						Vector3 tempCenter = Camera.main.WorldToScreenPoint(TouchObject[InputController.fingerId].transform.position);
 						
 						float dis1 = Vector3.Distance(tempCenter, new Vector3(MousePosition[InputController.fingerId].x, MousePosition[InputController.fingerId].y, tempCenter.z));
 						float angle1 = Mathf.Atan2((MousePosition[InputController.fingerId].x -tempCenter.x), (MousePosition[InputController.fingerId].y -tempCenter.y));
@@ -220,62 +220,62 @@ public class MapMovement : MonoBehaviour {
 						}
 						
 						if(rotationSet > 0 && rotationSet < Mathf.PI || rotationSet < -Mathf.PI){
-							if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockName)){
-								if(CheckRotate1(tempT[InputController.fingerId])){
-									Rotate1(tempT[InputController.fingerId], false);
+							if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockName)){
+								if(CheckRotate1(TouchObject[InputController.fingerId])){
+									Rotate1(TouchObject[InputController.fingerId], false);
 								}
-							}else if(tempT[InputController.fingerId].name.StartsWith(MapData.TouchMarkName)){
-								GameObject[] tempo2 = getNearBlocks(MapData.Blocks.transform, tempT[InputController.fingerId].transform);
-								if(tempo2 != null && CheckRotate3(tempo2)){
-									Rotate3(tempo2, false);
+							}else if(TouchObject[InputController.fingerId].name.StartsWith(MapData.TouchMarkName)){
+								GameObject[] nearBlocks = getNearBlocks(MapData.Blocks.transform, TouchObject[InputController.fingerId].transform);
+								if(nearBlocks != null && CheckRotate3(nearBlocks)){
+									Rotate3(nearBlocks, false);
 								}
 							}
 							
-							tempT[InputController.fingerId] = null;
+							TouchObject[InputController.fingerId] = null;
 							continue;
 						}else{
-							if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockName)){
-								if(CheckRotate1(tempT[InputController.fingerId])){
-									Rotate1(tempT[InputController.fingerId], true);
+							if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockName)){
+								if(CheckRotate1(TouchObject[InputController.fingerId])){
+									Rotate1(TouchObject[InputController.fingerId], true);
 								}
-							}else if(tempT[InputController.fingerId].name.StartsWith(MapData.TouchMarkName)){
-								GameObject[] tempo2 = getNearBlocks(MapData.Blocks.transform, tempT[InputController.fingerId].transform);
-								if(tempo2 != null && CheckRotate3(tempo2)){
-									Rotate3(tempo2, true);
+							}else if(TouchObject[InputController.fingerId].name.StartsWith(MapData.TouchMarkName)){
+								GameObject[] nearBlocks = getNearBlocks(MapData.Blocks.transform, TouchObject[InputController.fingerId].transform);
+								if(nearBlocks != null && CheckRotate3(nearBlocks)){
+									Rotate3(nearBlocks, true);
 								}
 							}
-							tempT[InputController.fingerId] = null;
+							TouchObject[InputController.fingerId] = null;
 							continue;
 						}
 						}
 						
 						
 					}
-					if(tempT[InputController.fingerId].name.StartsWith(MapData.BlockPuzzleName)){
+					if(TouchObject[InputController.fingerId].name.StartsWith(MapData.BlockPuzzleName)){
 						Ray ray3 = Camera.main.ScreenPointToRay(InputController.position);		
-						tempT[InputController.fingerId].layer = 2;
+						TouchObject[InputController.fingerId].layer = 2;
 						RaycastHit hit3;
 						if (Physics.Raycast(ray3, out hit3)) {
 							if(hit3.collider.name.StartsWith(MapData.BlockName) && !(PlayerControl.ParentNow.name.Equals(hit3.collider.name))){
 								if(hit3.collider.transform.position.y < 0 && MapData.BlocksHole[getBlockNum(hit3.collider.name)] == -3){
 									Debug.Log("isHole");
 									MapData.BlocksHole[getBlockNum(hit3.collider.name)] = -1;
-			MapData.BlocksData[getBlockNum(hit3.collider.name)] = MapData.BlocksData[getPuzzleNum(tempT[InputController.fingerId].name)];
-									MapData.BlocksData[getPuzzleNum(tempT[InputController.fingerId].name)] = -1;
-									tempT[InputController.fingerId].name = hit3.collider.name;
-									tempT[InputController.fingerId].transform.parent = hit3.collider.transform.parent;
-									tempT[InputController.fingerId].transform.position = new Vector3(hit3.collider.transform.position.x,0, hit3.collider.transform.position.z);//put into block hole
-									tempT[InputController.fingerId].layer = 9;
+			MapData.BlocksData[getBlockNum(hit3.collider.name)] = MapData.BlocksData[getPuzzleNum(TouchObject[InputController.fingerId].name)];
+									MapData.BlocksData[getPuzzleNum(TouchObject[InputController.fingerId].name)] = -1;
+									TouchObject[InputController.fingerId].name = hit3.collider.name;
+									TouchObject[InputController.fingerId].transform.parent = hit3.collider.transform.parent;
+									TouchObject[InputController.fingerId].transform.position = new Vector3(hit3.collider.transform.position.x,0, hit3.collider.transform.position.z);//put into block hole
+									TouchObject[InputController.fingerId].layer = 9;
 									
 									GameObject.Destroy(hit3.collider.transform.gameObject);
-									tempT[InputController.fingerId] = null;
+									TouchObject[InputController.fingerId] = null;
 									continue;
 								}
 							}
 						}
-						tempT[InputController.fingerId].transform.position = puzzlePosition;
-						tempT[InputController.fingerId].layer = 9;
-						tempT[InputController.fingerId] = null;
+						TouchObject[InputController.fingerId].transform.position = puzzlePosition;
+						TouchObject[InputController.fingerId].layer = 9;
+						TouchObject[InputController.fingerId] = null;
 						continue;
 					}
 				}
@@ -461,50 +461,50 @@ public class MapMovement : MonoBehaviour {
 	}
 	
 	public GameObject[] getNearBlocks(Transform childs, Transform center){
-		GameObject[] temp = new GameObject[3];
-		int temp2 = 0;
+		GameObject[] near = new GameObject[3];
+		int count = 0;
 		foreach (Transform child in childs) {
 			if (Vector3.Distance (child.position, center.position) < MapData.BlockRadius + 0.1) {
-					temp[temp2] = child.gameObject;
-					temp2 ++;
-					if(temp2 >= 3){
+					near[count] = child.gameObject;
+					count ++;
+					if(count >= 3){
 						break;
 					}
 				}
 		}
-		if(temp2 < 3){
+		if(count < 3){
 			return null;
 		}
 		//serialized
-		GameObject temp3 = null;
-		if(temp[0].transform.position.z == temp[1].transform.position.z){
-			if(temp[0].transform.position.z < temp[2].transform.position.z){
-				if(temp[0].transform.position.x < temp[1].transform.position.x){
-					temp3 = temp[0];
-					temp[0] = temp[1];
-					temp[1] = temp3;
+		GameObject swap = null;
+		if(near[0].transform.position.z == near[1].transform.position.z){
+			if(near[0].transform.position.z < near[2].transform.position.z){
+				if(near[0].transform.position.x < near[1].transform.position.x){
+					swap = near[0];
+					near[0] = near[1];
+					near[1] = swap;
 				}
 			}else{
-				if(temp[0].transform.position.x > temp[1].transform.position.x){
-					temp3 = temp[0];
-					temp[0] = temp[1];
-					temp[1] = temp3;
+				if(near[0].transform.position.x > near[1].transform.position.x){
+					swap = near[0];
+					near[0] = near[1];
+					near[1] = swap;
 				}
 			}
-		}else if(temp[0].transform.position.z < temp[1].transform.position.z){
-			if(temp[0].transform.position.x > temp[2].transform.position.x){
-				temp3 = temp[0];
-				temp[0] = temp[1];
-				temp[1] = temp3;
+		}else if(near[0].transform.position.z < near[1].transform.position.z){
+			if(near[0].transform.position.x > near[2].transform.position.x){
+				swap = near[0];
+				near[0] = near[1];
+				near[1] = swap;
 			}
 		}else{
-			if(temp[0].transform.position.x < temp[2].transform.position.x){
-				temp3 = temp[0];
-				temp[0] = temp[1];
-				temp[1] = temp3;
+			if(near[0].transform.position.x < near[2].transform.position.x){
+				swap = near[0];
+				near[0] = near[1];
+				near[1] = swap;
 			}
 		}
-		return temp;
+		return near;
 	}
 	
 }

@@ -144,13 +144,13 @@ public class PlayerControl : MonoBehaviour
 			return;
 		}
 		control.STATEANIs[STATE_NOW].active = false;
-		int tempstate = STATE_NOW;
+		int preState = STATE_NOW;
 		STATE_NOW = nextState;
 		control.STATEANIs[STATE_NOW].active = true;
 		switch(STATE_NOW){
 			case STATE_STOP:
 			case STATE_STOP_S:
-			if(tempstate != STATE_STOP){
+			if(preState != STATE_STOP){
 			iTween.ShakePosition(Camera.main.gameObject, iTween.Hash("amount", Vector3.one * 0.1f, "time", 0.3F));
 			}
 			break;
