@@ -492,7 +492,7 @@ public class Achievement : MonoBehaviour
 			AchievePercent[i] = j;
 		}
 		
-		if((AchieveLine[i] < 0 ? -j : j) >= AchieveLine[(int)num])
+		if((AchieveLine[i] < 0 ? -j : j) >= AchieveLine[i])
 		{
 			AchieveEnable[i] = true;
 			return true;

@@ -9,7 +9,7 @@ public class DrawStringControl : MonoBehaviour {
 	public const int Align_Right = 1;
 	public const int Align_Center = 2;
 	void Start(){
-		control = (Camera.main.GetComponent<DrawStringControl>());
+		control = Camera.main.GetComponent<DrawStringControl>();
 	}
 	void Update(){
 		
@@ -18,7 +18,7 @@ public class DrawStringControl : MonoBehaviour {
 	}
 	public static void DrawNum(int num, Vector2 position, int font, int align) {
 		if(control==null){
-			control = (Camera.main.GetComponent<DrawStringControl>());
+			control = Camera.main.GetComponent<DrawStringControl>();
 		}
 		if(control.Font1[PlayerData.ScreenType]!=null){
 			DrawNum(num,position,control.Font1[PlayerData.ScreenType],align);

@@ -492,7 +492,7 @@ public static class MapData
 			int BlockPriRow = BlockRow - Mathf.Abs( row - BlockLine/2 ); 
 			float x = -(BlockPriRow-1) * MapData.Root3;
 			for(int line = 0 ; line < BlockPriRow ; line++){
-				SetBlock(paint , BlockName , Vector3.zero + Vector3.right * (x + 2 * line * Root3) + Vector3.forward * (row*((float)BlockRadius + ((float)BlockRadius/2))) , false);
+				SetBlock(paint , BlockName , Vector3.zero + Vector3.right * (x + 2 * line * Root3) + Vector3.forward * (row*(BlockRadius + BlockRadius/2)) , false);
 				paint++;
 			}
 			bool DrawTouchTrigger = false;
@@ -504,7 +504,7 @@ public static class MapData
 			
 			
 			for(int line = 0 ; line < BlockPriRow * 2 + 1 ; line++){
-				GameObject aTemp = (GameObject)GameObject.Instantiate(TouchMark , Vector3.zero + Vector3.right * (x + line * Root3) + Vector3.forward * (row*((float)BlockRadius + ((float)BlockRadius/2)) + (DrawTouchTrigger?BlockRadius:BlockRadius/2)) , Quaternion.identity);
+				GameObject aTemp = (GameObject)GameObject.Instantiate(TouchMark , Vector3.zero + Vector3.right * (x + line * Root3) + Vector3.forward * (row*(BlockRadius + BlockRadius/2) + (DrawTouchTrigger?BlockRadius:BlockRadius/2)) , Quaternion.identity);
 				DrawTouchTrigger = !DrawTouchTrigger;
 				aTemp.transform.parent = TouchMarks.transform;
 				aTemp.name = TouchMarkName+row+","+line;
@@ -553,7 +553,7 @@ public static class MapData
 		GameObject obj = (GameObject)GameObject.Instantiate(Block[BlocksData[count]] , position , Quaternion.Euler(0 , 60 * (BlocksRotate[count] - BlockRotateOff[ BlocksData[count] ]) , 0));
 		obj.transform.parent = Blocks.transform;
 		obj.name = Startname+BlockNamePlus+count;
-		iTweenPath[] itp = (iTweenPath[])obj.GetComponents<iTweenPath>();
+		iTweenPath[] itp = obj.GetComponents<iTweenPath>();
 		for(int itpCount = 0 ; itpCount < itp.Length ; itpCount++){
 			itp[itpCount].pathName+=","+BlockCount;
 			if(!isEditor){

@@ -325,7 +325,7 @@ public class MapEditorMovement : MonoBehaviour {
 	
 	public Vector3 GetMousePosition(float z)
 	{
-		Vector3 pos = (Vector3)InputController.position;
+		Vector3 pos = InputController.position;
 		pos.z = 0.0f;
 		Vector3 worldPos = Camera.main.ScreenToWorldPoint(pos);
 		worldPos.y = z;
@@ -357,7 +357,7 @@ public class MapEditorMovement : MonoBehaviour {
 	}
 	public static void SETBlockMaterial(GameObject tar , int state)
 	{
-		float gray = 1.0f - 0.5f*(((float) state)) /  ((float)Block.MaxRotate);
+		float gray = 1.0f - 0.5f*state / Block.MaxRotate;
 		tar.renderer.material.SetColor ("_Color",  new Color( gray , gray , gray ,1));
 	}
 	public static void BreakBlock(GameObject tar)

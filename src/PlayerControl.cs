@@ -157,7 +157,7 @@ public class PlayerControl : MonoBehaviour
 			case STATE_WIN:
 			WinEffect.StartPlay = true;
 			if(PlayerData.Effectenable){
-				(GameObject.Find("GameClear")).audio.Play();
+				GameObject.Find("GameClear").audio.Play();
 			}
 			if(MenuControl.StageNow >= MenuControl.StageMax-1){//final
 				WinLoseControl.setBreakBlock();

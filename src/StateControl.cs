@@ -115,7 +115,7 @@ public class StateControl : MonoBehaviour
 
     public static bool haveCrasher()
     {
-        return CrasherCount > 0 ? true : false ;
+        return CrasherCount > 0;
     }
     
     public void resetData()

@@ -513,7 +513,7 @@ public class WinLoseControl : MonoBehaviour {
 		}
 		Font.DrawNum(StateControl.TotalScore, new Vector3(ScoreOff,ScoreName [5].transform.position.y,ScoreName [5].transform.position.z), true);
 		ScoreNewRecord.transform.localScale = Vector3.one*0.8f;
-		ScoreNewRecord.active = BestScorePre < StateControl.TotalScore ? true : false;
+		ScoreNewRecord.active = BestScorePre < StateControl.TotalScore;
 		if (ScoreNewRecord.active) {
 			ScoreNewRecord.renderer.material.color = Color.white;
 			iTween.FadeTo(ScoreNewRecord,iTween.Hash("alpha",0f,"time",2f,"delay",3f));
