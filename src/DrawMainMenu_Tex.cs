@@ -150,12 +150,12 @@ public class DrawMainMenu_Tex : MonoBehaviour
 						switch(int.Parse(BarButton.gameObject.name.Substring(BarButton.gameObject.name.Length-1)))
 						{
 							case 0:
-								MenuControl.GameMode=1;
+								MenuControl.GameMode=MenuControl.Mode.normal;
 								PlayerData.getStageNum();
 								MenuControl.changeMenuState(3);
 								break;
 							case 1:
-								MenuControl.GameMode=0;
+								MenuControl.GameMode=MenuControl.Mode.easy;
 								PlayerData.getStageNum();
 								MenuControl.changeMenuState(3);
                                 break;

@@ -55,7 +55,7 @@ public class DrawOptionMenu_Tex : MonoBehaviour {
 		{
 			if(InputController.getTouchUp())
 			{
-				for(int i=0;i<4;i++)
+				for(int i=0;i<OptionNum;i++)
 				{
 					if(buttons[i].HitTest(InputController.position))
 					{	

@@ -76,7 +76,7 @@ public class DrawStageMenu_Tex : MonoBehaviour {
 			StageScore.SetActiveRecursively(false);
 			return;
 		}
-		if(Time.time>StageScoreTime+3&&MenuControl.GameMode>=1){
+		if(Time.time>StageScoreTime+3&&MenuControl.GameMode>=MenuControl.Mode.normal){
 			StageScoreTime = Time.time;
 			StartCoroutine(StageAlpha(!StageScore.active));
 		}
@@ -126,7 +126,7 @@ public class DrawStageMenu_Tex : MonoBehaviour {
 		MenuControl.SetGUITexture("Background",
 					BackgroundImg[MenuControl.LevelNow],
 					BackgroundRect,0);	
-		if(MenuControl.GameMode>=1){// OpenStageScore
+		if(MenuControl.GameMode>=MenuControl.Mode.normal){// OpenStageScore
 			MenuControl.SetGUITexture("ScoreSign",ScoreSignImg ,ScoreSignRect,1);
 			MenuControl.SetGUITexture("ScoreSignTitle",ScoreSignTitleImg ,ScoreSignTitleRect,2);
 			int ScoreNum = Ranking.getLevelScores(MenuControl.LevelNow);
@@ -144,7 +144,7 @@ public class DrawStageMenu_Tex : MonoBehaviour {
 					StageButtonImg[i],
 					StageButtonRect[i],2);
 			if(PlayerData.PlayerStageNum>=MenuControl.LevelNow*MenuControl.StageMax+i){
-				if(MenuControl.GameMode>=1){
+				if(MenuControl.GameMode>=MenuControl.Mode.normal){
 					MenuControl.SetGUITexture("ScoreBack"+i,
 						AddScoreBackImg,
 						MenuControl.AddRect(StageButtonRect[i],StageButtonAddR[5]),

@@ -615,11 +615,11 @@ public static class MapData
 	public static void setDiffcult(){
 		switch(MenuControl.GameMode){
 		
-		case 0:
+		case MenuControl.Mode.easy:
 			StateControl.DTimer = MAXDTimer = 10.0f;
 			break;
 		
-		case 2:
+		case MenuControl.Mode.hard:
 			StateControl.DTimer = MAXDTimer = 5.0f;
 			//隨機旋轉
 			foreach(Transform child in Blocks.transform){

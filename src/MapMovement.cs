@@ -93,7 +93,7 @@ public class MapMovement : MonoBehaviour {
 							Selector.transform.position = new Vector3(hit.collider.transform.position.x,selFar,hit.collider.transform.position.z);
 							}
 						}
-					if((CantRotateHole && hit.collider.transform.position.y < 0) || (MenuControl.GameMode >= 2 && hit.collider.name.Equals(PlayerControl.ParentNow.name))){
+					if((CantRotateHole && hit.collider.transform.position.y < 0) || (MenuControl.GameMode >= MenuControl.Mode.hard && hit.collider.name.Equals(PlayerControl.ParentNow.name))){
 						Selector_RED.transform.position = Selector.transform.position;
 						Selector.transform.position = def;
 					}else{	
@@ -356,9 +356,9 @@ public class MapMovement : MonoBehaviour {
 	
 	public void Rotate1(GameObject tar, bool isRight){
 		if(tar.name.Equals(PlayerControl.ParentNow.name)){//if player on this block.
-			if(MenuControl.GameMode >= 2) {	//no rotate
+			if(MenuControl.GameMode >= MenuControl.Mode.hard) {	//no rotate
 				return;
-			}else if (MenuControl.GameMode >= 1) {	//DRotate
+			}else if (MenuControl.GameMode >= MenuControl.Mode.normal) {	//DRotate
 				if(StateControl.DTimer > 1f ){
 					StateControl.DTimer --;
 				}else{

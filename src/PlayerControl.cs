@@ -87,7 +87,7 @@ public class PlayerControl : MonoBehaviour
 				iTween.PutOnPath (this.gameObject, iTweenPath.GetPath (PathNow), posnow);
 				return;
 			} else {
-				if(MenuControl.GameMode >= 1){
+				if(MenuControl.GameMode >= MenuControl.Mode.normal){
 					StateControl.DTimer -= Time.deltaTime;
 				}else{
 					StateControl.DTimer = MapData.MAXDTimer - 0.01f;

@@ -217,7 +217,7 @@ public class WinLoseControl : MonoBehaviour {
 		//CountDown
 		StateControl.isGameOver=false;
 		StateControl.isGamePause=true;
-		if(MenuControl.GameMode<=1&&WinLoseControl.willCountDown){
+		if(MenuControl.GameMode<=MenuControl.Mode.normal&&WinLoseControl.willCountDown){
 			if(PlayerData.Effectenable)DisplayStart.audio.Play();
 			GoPlane.transform.position+=Vector3.forward*5;
 			GoPlane.renderer.material.mainTexture=CountDownTexture[1];
@@ -307,7 +307,7 @@ public class WinLoseControl : MonoBehaviour {
 		
 		bool isfirst=true;
 		Achievement.SaveAchieve ();
-		for(int i=0;i<29;i++){
+		for(int i=0;i<(int)Achievement.ACH.Max;i++){
 		if(Achievement.CheckAchievement ((Achievement.ACH)i)){
 			if(isfirst)yield return new WaitForSeconds(1);
 			isfirst=false;
@@ -329,7 +329,7 @@ public class WinLoseControl : MonoBehaviour {
 		yield return new WaitForSeconds(0.8f);
 		WinEffect.StartPlay = false;
 		yield return new WaitForSeconds(1.2f);
-		if (MenuControl.GameMode >= 1){
+		if (MenuControl.GameMode >= MenuControl.Mode.normal){
 			StartCoroutine (setScoreLocal());
 		}
 		else { 
@@ -345,7 +345,7 @@ public class WinLoseControl : MonoBehaviour {
 			iTween.FadeFrom(l.gameObject,0,0.5f);
 		}
 		Achievement.SaveAchieve ();
-		for(int i=0;i<29;i++){
+		for(int i=0;i<(int)Achievement.ACH.Max;i++){
 		if(Achievement.CheckAchievement ((Achievement.ACH)i)){
 			DisplayAch.active=true;
 			DisplayAch.renderer.material.color=new Color(0,0,0,0.7f);
@@ -439,7 +439,7 @@ public class WinLoseControl : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		//perfect
 		if(isScoring&&StateControl.isPerfect()){
-			StartCoroutine (Font.DrawCountNum(1000, 
+			StartCoroutine (Font.DrawCountNum(StateControl.RotateBonus, 
 				new Vector3(ScoreOff,ScoreName[4].transform.position.y,ScoreName[4].transform.position.z), 0.03f));
 			yield return new WaitForSeconds(0.5f);
 		}
@@ -509,7 +509,7 @@ public class WinLoseControl : MonoBehaviour {
 		BonusFont.GetComponent <DrawScoreFont> ().DrawNum(StateControl.RotateCount,ScoreName[3].transform.position+Vector3.right*1.765f,true);
 		Font.DrawNum(StateControl.RotateScore, new Vector3(ScoreOff,ScoreName [3].transform.position.y,ScoreName [3].transform.position.z), true);
 		if (StateControl.isPerfect()) {
-			Font.DrawNum(1000, new Vector3(ScoreOff,ScoreName [4].transform.position.y,ScoreName [4].transform.position.z), true);
+			Font.DrawNum(StateControl.RotateBonus, new Vector3(ScoreOff,ScoreName [4].transform.position.y,ScoreName [4].transform.position.z), true);
 		}
 		Font.DrawNum(StateControl.TotalScore, new Vector3(ScoreOff,ScoreName [5].transform.position.y,ScoreName [5].transform.position.z), true);
 		ScoreNewRecord.transform.localScale = Vector3.one*0.8f;
