@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The EditScene (job 18), and MapData's stage numbers and stage data.
+// The EditScene, and MapData's stage numbers and stage data.
 public class EditorTests
 {
 	static void Editor()

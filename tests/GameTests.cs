@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The MainGame scene: jobs 8-17, and the rules they rest on. Stages without data play MapData's default map;
+// The MainGame scene, and the rules it rests on. Stages without data play MapData's default map;
 // stage 1-2 (0102), 1-3 (0103) and 1-10 (0110) have theirs in the example's Resources.
 public class GameTests
 {

@@ -3,7 +3,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The MainMenu scene: jobs 1-7, and the progress they keep.
+// The MainMenu scene, and the progress it keeps.
 public class MenuTests
 {
 	static void Menu()

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The pieces the jobs use (job 19): animations and effects where the scenes hold them, and the rules inside them.
+// The pieces the scenes use: animations and effects where the scenes hold them, and the rules inside them.
 public class PieceTests
 {
 	[Fact]
