@@ -7,7 +7,7 @@ public class ComicAnimationED : MonoBehaviour {
 	public GameObject[] pics = new GameObject[8];
 	public GameObject[] picitems = new GameObject[3];
 	private Vector3[] picspos = new Vector3[8];
-	private Vector3[] picitemsspos = new Vector3[3];
+	private Vector3[] picitemspos = new Vector3[3];
 	
 	void Start () {
 		for(int i = 0; i < 8; i++){
@@ -15,7 +15,7 @@ public class ComicAnimationED : MonoBehaviour {
 			picspos[i] = pics[i].transform.position;
 		}
 		for(int i = 0; i < 3; i++){
-			picitemsspos[i] = picitems[i].transform.position;
+			picitemspos[i] = picitems[i].transform.position;
 		}
 	}
 	
@@ -128,7 +128,7 @@ public class ComicAnimationED : MonoBehaviour {
 			picitems[0].active = true;
 			picitems[0].renderer.material.color = Color.white;
 			picitems[0].transform.localScale = Vector3.one;
-			picitems[0].transform.position = picitemsspos[0];
+			picitems[0].transform.position = picitemspos[0];
 			StartCoroutine(Ani3());
 			break;
 		case 3:
@@ -145,7 +145,7 @@ public class ComicAnimationED : MonoBehaviour {
 			picitems[1].active = true;
 			picitems[1].renderer.material.color = Color.white;
 			picitems[1].transform.localScale = Vector3.one;
-			picitems[1].transform.position = picitemsspos[1];
+			picitems[1].transform.position = picitemspos[1];
 			picitems[2].renderer.material.color = Color.white;
 			picitems[2].active = true;
 			piccount ++;

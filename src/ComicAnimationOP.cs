@@ -7,7 +7,7 @@ public class ComicAnimationOP : MonoBehaviour {
 	public GameObject[] pics = new GameObject[4];
 	public GameObject[] picitems = new GameObject[5];
 	private Vector3[] picspos = new Vector3[4];
-	private Vector3[] picitemsspos = new Vector3[5];
+	private Vector3[] picitemspos = new Vector3[5];
 	
 	void Start () {
 		for(int i = 0; i < 4; i++){
@@ -15,7 +15,7 @@ public class ComicAnimationOP : MonoBehaviour {
 			picspos[i] = pics[i].transform.position;
 		}
 		for(int i = 0; i < 5; i++){
-			picitemsspos[i] = picitems[i].transform.position;
+			picitemspos[i] = picitems[i].transform.position;
 		}
 	}
 	
@@ -117,10 +117,10 @@ public class ComicAnimationOP : MonoBehaviour {
 			pics[1].transform.position = picspos[1];
 			picitems[1].renderer.material.color = Color.white;
 			picitems[1].transform.localScale = Vector3.one;
-			picitems[1].transform.position = picitemsspos[1];
+			picitems[1].transform.position = picitemspos[1];
 			picitems[2].renderer.material.color = Color.white;
 			picitems[2].transform.localScale = Vector3.one;
-			picitems[2].transform.position = picitemsspos[2];
+			picitems[2].transform.position = picitemspos[2];
 			StartCoroutine(Ani3());
 			break;
 		case 3:
@@ -133,9 +133,9 @@ public class ComicAnimationOP : MonoBehaviour {
 			pics[3].SetActiveRecursively(true);
 			pics[3].transform.position = picspos[3];
 			picitems[3].renderer.material.color = Color.white;
-			picitems[3].transform.position = picitemsspos[3];
+			picitems[3].transform.position = picitemspos[3];
 			picitems[4].renderer.material.color = Color.white;
-			picitems[4].transform.position = picitemsspos[4];
+			picitems[4].transform.position = picitemspos[4];
 			piccount ++;
 			break;
 		case 5:

@@ -7,7 +7,7 @@ public class ComicAnimationTED : MonoBehaviour {
 	public GameObject[] pics = new GameObject[9];
 	public GameObject[] picitems = new GameObject[6];
 	private Vector3[] picspos = new Vector3[9];
-	private Vector3[] picitemsspos = new Vector3[6];
+	private Vector3[] picitemspos = new Vector3[6];
 	
 	void Start () {
 		for(int i = 0; i < 9; i++){
@@ -15,7 +15,7 @@ public class ComicAnimationTED : MonoBehaviour {
 			picspos[i] = pics[i].transform.position;
 		}
 		for(int i = 0; i < 6; i++){
-			picitemsspos[i] = picitems[i].transform.position;
+			picitemspos[i] = picitems[i].transform.position;
 		}
 	}
 	
@@ -144,7 +144,7 @@ public class ComicAnimationTED : MonoBehaviour {
 			picitems[0].active = true;
 			picitems[0].renderer.material.color = Color.white;
 			picitems[0].transform.localScale = Vector3.one;
-			picitems[0].transform.position = picitemsspos[0];
+			picitems[0].transform.position = picitemspos[0];
 			StartCoroutine(Ani2());
 			break;
 		case 2:
@@ -160,7 +160,7 @@ public class ComicAnimationTED : MonoBehaviour {
 			picitems[1].SetActiveRecursively(true);
 			picitems[1].transform.GetChild(0).gameObject.renderer.material.color = Color.white;
 			picitems[1].transform.localScale = Vector3.one;
-			picitems[1].transform.position = picitemsspos[1];
+			picitems[1].transform.position = picitemspos[1];
 			StartCoroutine(Ani3());
 			break;
 		case 3:
@@ -174,7 +174,7 @@ public class ComicAnimationTED : MonoBehaviour {
 			pics[7].renderer.material.color = Color.white;
 			pics[7].transform.position = picspos[7];
 			picitems[2].active = true;
-			picitems[2].transform.position = picitemsspos[2];
+			picitems[2].transform.position = picitemspos[2];
 			StartCoroutine(Ani4());
 			break;
 		case 4:
@@ -184,15 +184,15 @@ public class ComicAnimationTED : MonoBehaviour {
 			picitems[3].active = true;
 			picitems[3].renderer.material.color = Color.white;
 			picitems[3].transform.localScale = Vector3.one;
-			picitems[3].transform.position = picitemsspos[3];
+			picitems[3].transform.position = picitemspos[3];
 			picitems[4].active = true;
 			picitems[4].renderer.material.color = Color.white;
 			picitems[4].transform.localScale = Vector3.one;
-			picitems[4].transform.position = picitemsspos[4];
+			picitems[4].transform.position = picitemspos[4];
 			picitems[5].active = true;
 			picitems[5].renderer.material.color = Color.white;
 			picitems[5].transform.localScale = Vector3.one;
-			picitems[5].transform.position = picitemsspos[5];
+			picitems[5].transform.position = picitemspos[5];
 			piccount ++;
 			break;
 		case 5:

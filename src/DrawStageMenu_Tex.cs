@@ -171,7 +171,7 @@ public class DrawStageMenu_Tex : MonoBehaviour {
 							MenuControl.AddRect(StageButtonRect[i],StageButtonAddR[4]),3);
 				}
 			}else{
-				MenuControl.SetGUITexture("leck"+i,
+				MenuControl.SetGUITexture("lock"+i,
 							AddLockImg,
 							MenuControl.AddRect(StageButtonRect[i],StageButtonAddR[3]),3);
 			}

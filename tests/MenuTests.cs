@@ -89,8 +89,8 @@ public class MenuTests
 		Assert.False(Play.Shows("star11 "));
 		Assert.True(Play.Shows("Crown0 "));
 		Assert.False(Play.Shows("Crown1 "));
-		Assert.False(Play.Shows("leck2 "));
-		Assert.True(Play.Shows("leck3 "));
+		Assert.False(Play.Shows("lock2 "));
+		Assert.True(Play.Shows("lock3 "));
 		Assert.True(Play.Shows("StageScore0 (710, 570, 36, 40) D0"));
 		Assert.True(Play.Shows("StageScore4 (870, 570, 36, 40) D1"));
 		Assert.True(Play.Shows("StageScore3 (830, 570, 36, 40) D2"));
@@ -173,8 +173,8 @@ public class MenuTests
 		Play.Wait(1);
 		Assert.Equal(2, MenuControl.LevelNow);
 		Assert.True(Play.Shows("StageBackground2"));
-		Assert.False(Play.Shows("leck5 "));
-		Assert.True(Play.Shows("leck6 "));
+		Assert.False(Play.Shows("lock5 "));
+		Assert.True(Play.Shows("lock6 "));
 	}
 
 	[Fact]
